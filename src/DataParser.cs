@@ -1,0 +1,11 @@
+using UnityEngine;
+public class DataParser : MonoBehaviour
+{
+    /// <summary>
+    /// This has an empty body, so calling it has no effect.
+    /// </summary>
+    public void LoadRecipe()
+    {
+
+    }
+}
