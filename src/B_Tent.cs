@@ -14,9 +14,9 @@ public class B_Tent : AccommodationBuilding
         
         // Small tents are 3x3 cells with 2 guests and cost 1 energy to clean; big tents are 4x3
         // with 4 guests and cost 2.
-        objectSize = (tentClass == TentClass.Small) ? new Vector2Int(3, 3) : new Vector2Int(4, 3);
-        capacity = (tentClass == TentClass.Small) ? 2 : 4;
-        costEnergyToCleaning = (tentClass == TentClass.Small) ? 1 : 2;
+        objectSize = (tentClass == TentClass.Normal) ? new Vector2Int(3, 3) : new Vector2Int(4, 3);
+        capacity = (tentClass == TentClass.Normal) ? 2 : 4;
+        costEnergyToCleaning = (tentClass == TentClass.Normal) ? 1 : 2;
         // Every tent starts closed until guests register.
         Close();
         buildingType = BuildingObjectType.Tent;
@@ -48,7 +48,7 @@ public class B_Tent : AccommodationBuilding
     public override void TryLevelUp()
     {
         World.instance.CancelSelect();
-        int goldCost = (tentClass == TentClass.Small) ? NumericDB.GetCost_TentSmall(level) : NumericDB.GetCost_TentBig(level);
+        int goldCost = (tentClass == TentClass.Normal) ? NumericDB.GetCost_TentSmall(level) : NumericDB.GetCost_TentBig(level);
         // Also charges item 7 at goldCost / 50; the last argument is true, unlike the other
         // buildings.
         UIManager.instance.ShowBuildingLevelUp().Init(this, new Item(7, (goldCost / 50)), goldCost, LevelUp, true);

@@ -59,7 +59,7 @@ public class BuildingObject : WorldObject
         // The recipe points back at this building so the worker that runs it knows what it is
         // building.
         buildRecipe.output = this;
-        buildRecipe.requireTool = new Item((int)ItemType.MegaHammer,1);
+        buildRecipe.requireTool = new Item(ItemCode.MegaHammer,1);
         buildRecipe.requireTime = 10;
         buildRecipe.costEnergy = 5;
 

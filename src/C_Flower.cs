@@ -20,7 +20,7 @@ public class C_Flower : CollectableBuilding
 
         collectRecipe.costEnergy = 1;
         collectRecipe.requireTime = 1;
-        collectRecipe.requireTool = new Item((int)ItemType.BasketTool, 1);
+        collectRecipe.requireTool = new Item(ItemCode.BasketTool, 1);
 
         buildingType = BuildingObjectType.Deco;
     }
@@ -40,11 +40,11 @@ public class C_Flower : CollectableBuilding
 
         // Flower items sit in order from FlowerPink, offset by flowerType, so the enum order must
         // match the item order.
-        ResourceLoader.instance.DropItem(new Item((int)ItemType.FlowerPink + (int)flowerType, 1), transform.position);
+        ResourceLoader.instance.DropItem(new Item(ItemCode.FlowerPink + (int)flowerType, 1), transform.position);
 
         // Bonus cotton chance is BonusItemRate out of 10; a rate of 2 gives 20%.
         if (Random.Range(0.0f, 10.0f) < this.allocatedWorker.BonusItemRate)
-            ResourceLoader.instance.DropItem(new Item((int)ItemType.Cotton, 1), transform.position);
+            ResourceLoader.instance.DropItem(new Item(ItemCode.Cotton, 1), transform.position);
         base.CollectSuccess();
 
         // Removal runs after base.CollectSuccess so the reservation callback fires while the

@@ -20,7 +20,7 @@ public class C_Tree : CollectableBuilding
 
         collectRecipe.costEnergy = 2;
         collectRecipe.requireTime = 10;
-        collectRecipe.requireTool = new Item((int)ItemType.Axe, 1);
+        collectRecipe.requireTool = new Item(ItemCode.Axe, 1);
 
         buildingType = BuildingObjectType.Deco;
     }
@@ -47,7 +47,7 @@ public class C_Tree : CollectableBuilding
             }
             else
             {
-                ResourceLoader.instance.DropItem(new Item((int)ItemType.Log, 1), transform.position);
+                ResourceLoader.instance.DropItem(new Item(ItemCode.Log, 1), transform.position);
             }
         }
 
@@ -102,7 +102,7 @@ public class C_Tree : CollectableBuilding
             animator.Play("Shake", 0, 0);
             while (timer >= dropCount * dropInterval)
             {
-                ResourceLoader.instance.DropItem(new Item((int)ItemType.Log, 1), transform.position);
+                ResourceLoader.instance.DropItem(new Item(ItemCode.Log, 1), transform.position);
                 dropCount++;
             }
             yield return new WaitForSeconds(0.6f);

@@ -22,7 +22,7 @@ public struct BuildRecipe
 
 public enum ItemType
 {
-	Material, Tool, FoodMat, Food, Seed
+	Material, Tool, FoodMat, Food, Seed, None
 }
 
 public enum FlowerType

@@ -19,7 +19,7 @@ public class N_BerryBush : NatureObject
 
         collectRecipe.costEnergy = 1;
         collectRecipe.requireTime = 5;
-        collectRecipe.requireTool = new Item((int)ItemType.Axe, 1);
+        collectRecipe.requireTool = new Item(ItemCode.Axe, 1);
     }
     public override Vector3 GetInteractionPosition(bool isLeftSide)
     {
@@ -45,21 +45,21 @@ public class N_BerryBush : NatureObject
     public override void CollectSuccess()
     {
         EndAnim();
-        ResourceLoader.instance.DropItem(new Item((int)ItemType.Berry,1), transform.position);
+        ResourceLoader.instance.DropItem(new Item(ItemCode.Berry,1), transform.position);
         // Final batch: one berry, then four sticks, each with a 1 in 3 extra berry.
         for (int i = 0; i < 4; i++)
         {
             if (Random.Range(0, 3) == 0)
             {
-                ResourceLoader.instance.DropItem(new Item((int)ItemType.Berry, 1), transform.position);
+                ResourceLoader.instance.DropItem(new Item(ItemCode.Berry, 1), transform.position);
             }
-            ResourceLoader.instance.DropItem(new Item((int)ItemType.Stick,1), transform.position);
+            ResourceLoader.instance.DropItem(new Item(ItemCode.Stick,1), transform.position);
         }
 
         // Here BonusItemRate is compared against 0..1, unlike the 0..10 and 0..8 ranges of the
         // flower and tree.
         if (Random.Range(0.0f, 1.0f) < this.allocatedWorker.BonusItemRate)
-            ResourceLoader.instance.DropItem(new Item((int)ItemType.Berry, 1), transform.position);
+            ResourceLoader.instance.DropItem(new Item(ItemCode.Berry, 1), transform.position);
 
         QuestManager.instance.OnCollectNature(NatureObjectType.BerryBush);
         base.CollectSuccess();
@@ -102,8 +102,8 @@ public class N_BerryBush : NatureObject
             while (timer >= dropCount * dropInterval)
             {
                 if (Random.Range(0, 3) == 0)
-                    ResourceLoader.instance.DropItem(new Item((int)ItemType.Berry,1), transform.position);
-                ResourceLoader.instance.DropItem(new Item((int)ItemType.Stick,1), transform.position);
+                    ResourceLoader.instance.DropItem(new Item(ItemCode.Berry,1), transform.position);
+                ResourceLoader.instance.DropItem(new Item(ItemCode.Stick,1), transform.position);
                 dropCount++;
             }
             yield return new WaitForSeconds(0.6f);

@@ -19,7 +19,7 @@ public class N_Leaves : NatureObject
 
         collectRecipe.costEnergy = 1;
         collectRecipe.requireTime = 5;
-        collectRecipe.requireTool = new Item((int)ItemType.BasketTool, 1);
+        collectRecipe.requireTool = new Item(ItemCode.BasketTool, 1);
     }
     public override Vector3 GetInteractionPosition(bool isLeftSide)
     {
@@ -49,14 +49,14 @@ public class N_Leaves : NatureObject
         {
             if (Random.Range(0, 5) == 0)
             {
-                ResourceLoader.instance.DropItem(new Item((int)ItemType.Leaf, 1), transform.position);
+                ResourceLoader.instance.DropItem(new Item(ItemCode.Leaf, 1), transform.position);
             }
-            ResourceLoader.instance.DropItem(new Item((int)ItemType.Stick, 1), transform.position);
+            ResourceLoader.instance.DropItem(new Item(ItemCode.Stick, 1), transform.position);
         }
 
         // Bonus feather chance is BonusItemRate out of 5.
         if (Random.Range(0.0f, 5.0f) < this.allocatedWorker.BonusItemRate)
-            ResourceLoader.instance.DropItem(new Item((int)ItemType.Feather, 1), transform.position);
+            ResourceLoader.instance.DropItem(new Item(ItemCode.Feather, 1), transform.position);
 
         QuestManager.instance.OnCollectNature(NatureObjectType.Leaves);
         base.CollectSuccess();
@@ -97,7 +97,7 @@ public class N_Leaves : NatureObject
             animator.Play("Shake", 0, 0);
             while (timer >= dropCount * dropInterval)
             {
-                ResourceLoader.instance.DropItem(new Item((int)ItemType.Stick, 1), transform.position);
+                ResourceLoader.instance.DropItem(new Item(ItemCode.Stick, 1), transform.position);
                 dropCount++;
             }
             yield return new WaitForSeconds(0.6f);

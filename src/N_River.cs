@@ -17,8 +17,8 @@ public class N_River : MonoBehaviour
         recentClickedPos = worldPos;
 
         UIManager.instance.objectInterface.SetButtonCount(2);
-        UIManager.instance.objectInterface.SetFunction(0, TryGetWater, ResourceLoader.instance.LoadItemSprite((int)ItemType.WateringCan));
-        UIManager.instance.objectInterface.SetFunction(1, TryFishing, ResourceLoader.instance.LoadItemSprite((int)ItemType.FishingRod));
+        UIManager.instance.objectInterface.SetFunction(0, TryGetWater, ResourceLoader.instance.LoadItemSprite(ItemCode.WateringCan));
+        UIManager.instance.objectInterface.SetFunction(1, TryFishing, ResourceLoader.instance.LoadItemSprite(ItemCode.FishingRod));
         UIManager.instance.objectInterface.Show(worldPos);
     }
     public void HideInterface()

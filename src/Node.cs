@@ -29,7 +29,7 @@ public class Node : FastPriorityQueueNode
         get {
             // Stricter than Passable: the cell must be empty and unreserved. Passable accepts a
             // passable object and ignores reservation.
-            return this.nodeType == NodeType.Grass &&
+            return this.nodeType == NodeType.Normal &&
                 this.refObject == null &&
                 !this.isReservated;
         }
@@ -38,7 +38,7 @@ public class Node : FastPriorityQueueNode
     public bool Passable
     {
         get {
-            return this.nodeType == NodeType.Grass &&
+            return this.nodeType == NodeType.Normal &&
             (this.refObject == null || this.refObject.Passable);
         }
     }

@@ -72,7 +72,7 @@ public class ItemQuest : Quest
     public ItemQuest(int id, int reward, bool isAchieve) : base(id, reward, isAchieve) { }
 
     /// <summary> fromNowOn == false 일 시 현재 인벤토리의 수량을 추가합니다. </summary>
-    public void SetObjective(Item requireItem, bool fromNowOn)
+    public void SetObjective(Item requireItem, bool fromNowOn = false)
     {
         require = requireItem;
         progressMax = require.Count;

@@ -4,8 +4,6 @@ using UnityEngine.UI;
 using UnityEngine;
 using DG.Tweening;
 
-public delegate void SelectItemFunction(int index);
-
 /// <summary>
 /// Screen-layer hub reached through the static instance; opens panels, switches world input modes
 /// and drives the top bar, worker slots and notices.

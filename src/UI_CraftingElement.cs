@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
-public delegate void  OnClickElementCallback(int index);
-
 /// <summary>
 /// Recipe cell in the crafting list; reports its index on pointer down rather than on a full click.
 /// </summary>

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public delegate void SelectItemFunction(Item item);
-
 /// <summary>
 /// Item picker filtered to one ItemType; hands the chosen item to a callback and closes.
 /// </summary>

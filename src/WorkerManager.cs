@@ -664,7 +664,7 @@ public class WorkerManager : MonoBehaviour
             PlayerData.ConsumeItem(new Item(9, farm.ActionCost));
             worker.GiveTool_NoBorrow(new Item(9, 1));
         }
-        else if(actionType == FarmingActionType.Plant)
+        else if(actionType == FarmingActionType.Seed)
         {
             PlayerData.ConsumeItem(new Item(farm.CropTypeToSeedID(farm.CurrentCropType), 1));
         }
@@ -673,7 +673,7 @@ public class WorkerManager : MonoBehaviour
         yield return worker.StartCoroutine(worker.FarmingRoutine(farm, actionType));
 
         //심기의 경우 재배시작
-        if(actionType == FarmingActionType.Plant)
+        if(actionType == FarmingActionType.Seed)
         {
             farm.StartGrowing();
         }

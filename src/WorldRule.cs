@@ -46,4 +46,19 @@ public static partial class WorldRule
 
         return true;
     }
+
+    public static bool IsValidTileIndex(Vector2Int tileIndex)
+    {
+        // 64 nodes a side make 32 tiles a side.
+        if (tileIndex.x < 0 || tileIndex.x >= 64 / tileSize)
+        {
+            return false;
+        }
+        if (tileIndex.y < 0 || tileIndex.y >= 64 / tileSize)
+        {
+            return false;
+        }
+
+        return true;
+    }
 }

@@ -1,0 +1,3 @@
+// Stand-in for the StartKit library: some files import the namespace and use nothing from it.
+namespace StartKit {
+}

@@ -1,0 +1,25 @@
+// Stand-in for the Unity engine's scene manager (UnityEngine.SceneManagement): loading a build index ends the
+// frame's scene and has the host build the scene of that index.
+namespace UnityEngine {
+    public class AsyncOperation : YieldInstruction {
+        public bool isDone { get; internal set; }
+        public bool allowSceneActivation = true;
+
+        public float progress {
+            get { return isDone ? 1f : 0.9f; }
+        }
+    }
+}
+
+namespace UnityEngine.SceneManagement {
+    public static class SceneManager {
+        public static void LoadScene(int sceneBuildIndex) {
+            Engine.RequestScene(sceneBuildIndex);
+        }
+
+        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) {
+            Engine.RequestScene(sceneBuildIndex);
+            return new AsyncOperation();
+        }
+    }
+}
