@@ -23,7 +23,8 @@ namespace CampHost {
         }
 
         public static T Add<T>(string name, Transform parent = null) where T : Component {
-            GameObject go = typeof(T).Namespace == "UnityEngine.UI" ? Ui(name, parent) : Go(name, parent);
+            bool ui = parent is RectTransform || typeof(T).Namespace == "UnityEngine.UI";
+            GameObject go = ui ? Ui(name, parent) : Go(name, parent);
             return go.AddComponent<T>();
         }
 

@@ -291,8 +291,8 @@ namespace CampHost {
         private static void Show() {
             foreach (UnityEngine.Object o in FindAllOfType(typeof(Text))) {
                 Text text = (Text)o;
-                if (text.enabled) {
-                    Console.Out.WriteLine(PathOf(text.transform) + ": " + text.text.Replace("\n", "\\n"));
+                if (text.enabled && text.transform.lossyScale.x != 0) {
+                    Console.Out.WriteLine(PathOf(text.transform) + ": " + (text.text ?? string.Empty).Replace("\n", "\\n"));
                 }
             }
             foreach (UnityEngine.Object o in FindAllOfType(typeof(InputField))) {

@@ -17,7 +17,7 @@ namespace CampHost {
             Engine.BeginScene(index);
             switch (index) {
                 case 0: Intro(); break;
-                case 1: Main(); break;
+                case 1: MainScene(); break;
                 case 2: GridEditor(); break;
                 case 3: ObjectEditor(); break;
                 case 4: FacebookPay(); break;
