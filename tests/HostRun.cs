@@ -24,7 +24,7 @@ namespace CampCats.Tests {
                 var err = p.StandardError.ReadToEndAsync();
                 p.StandardInput.Write(commands.Replace("\r", string.Empty));
                 p.StandardInput.Close();
-                Output = p.StandardOutput.ReadToEnd();
+                Output = p.StandardOutput.ReadToEnd().Replace("\r", string.Empty);
                 Errors = err.Result;
                 p.WaitForExit();
             }

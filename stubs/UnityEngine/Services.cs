@@ -154,7 +154,7 @@ namespace UnityEngine {
             foreach (KeyValuePair<string, string> pair in values) {
                 sb.Append(Escape(pair.Key)).Append('\t').Append(Escape(pair.Value)).Append('\n');
             }
-            File.WriteAllText(file, sb.ToString(), Encoding.UTF8);
+            File.WriteAllText(file, sb.ToString(), new UTF8Encoding(false));
         }
     }
 
