@@ -77,6 +77,8 @@ namespace CampHost {
                 case "tap": {
                         Vector2 s = ToScreen(F(p[1]), F(p[2]));
                         EventSystem.PointerDown(s);
+                        // A touch lasts at least one frame, so what the press started (the item catcher) meets what lies under it.
+                        Engine.Step();
                         EventSystem.PointerUp(s);
                         break;
                     }
@@ -107,7 +109,7 @@ namespace CampHost {
                     Engine.Step();
                     break;
                 case "gui":
-                    Gui(p[1], rest);
+                    Gui(rest);
                     break;
                 case "show":
                     Show();
@@ -259,24 +261,30 @@ namespace CampHost {
             }
         }
 
-        private static void Gui(string label, string rest) {
-            // "gui LABEL [TEXT]": a label may hold spaces, so the first word that matches a drawn control
-            // is taken as far as the control's own label reaches.
+        private static void Gui(string rest) {
+            // "gui LABEL [TEXT]": the drawn control whose label (spaces and all) begins the line, the longest
+            // if several; a button is pressed, a field takes the rest of the line as its text.
             GUILayout.Pass();
-            string full = GUILayout.Drawn.Select(d => d.Trim('<', '>')).Where(d => (label + " " + rest).Trim().StartsWith(d.Trim())).OrderByDescending(d => d.Length).FirstOrDefault();
-            string all = (label + " " + rest).Trim();
-            if (full == null) {
-                full = label;
+            string kind = null, label = null;
+            foreach ((string kind, string label) c in GUILayout.Controls) {
+                string key = c.label == null ? string.Empty : c.label.Trim();
+                if (key.Length > 0 && (rest == key || rest.StartsWith(key + " ", StringComparison.Ordinal))
+                    && (label == null || key.Length > label.Trim().Length)) {
+                    kind = c.kind;
+                    label = c.label;
+                }
             }
-            string text = all.Length > full.Trim().Length ? all.Substring(full.Trim().Length).Trim() : null;
-            if (GUILayout.Drawn.Contains("<" + full + ">") && text == null) {
-                GUILayout.PressLabel = full;
+            if (label == null) {
+                Console.Error.WriteLine("no gui control labelled " + rest);
+                return;
+            }
+            if (kind == "button") {
+                GUILayout.PressLabel = label;
             }
             else {
-                GUILayout.TypeLabel = full;
-                GUILayout.TypeText = text ?? string.Empty;
+                GUILayout.TypeLabel = label;
+                GUILayout.TypeText = rest.Substring(label.Trim().Length).Trim();
             }
-            GUILayout.Pass();
             GUILayout.Pass();
         }
 

@@ -41,11 +41,12 @@ namespace UnityEngine {
 
         /// <summary>A float from min to max, both included.</summary>
         public static float Range(float min, float max) {
-            return min + (float)rng.NextDouble() * (max - min);
+            return min + value * (max - min);
         }
 
+        /// <summary>From 0 to 1, both included.</summary>
         public static float value {
-            get { return (float)rng.NextDouble(); }
+            get { return (float)(rng.Next() / (double)(int.MaxValue - 1)); }
         }
     }
 
