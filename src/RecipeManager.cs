@@ -153,6 +153,11 @@ public class RecipeManager : MonoBehaviour {
     }
 
     public CraftRecipe GetCookingRecipe(int id) {
+        // The kitchen's fifth tab ("준비 중") holds no recipe, yet the panel still selects its first
+        // one: it gets an empty recipe that takes nothing and makes nothing.
+        if (id / 100 >= cookingTable.Length) {
+            return new CraftRecipe(new Item(0, 0), 0, 0, null, new List<Item>(), true);
+        }
         return MakeCraftRecipe(cookingTable[id / 100][id % 100], true);
     }
 
