@@ -94,7 +94,7 @@ public class ServiceBuilding : BuildingObject
         if (isPineCone)
             currentStoredPineCone += amount;
         else
-            currentStoredGoldCone = amount;
+            currentStoredGoldCone += amount;
         earnCount++;
         if (refMoneyBubble == null)
             refMoneyBubble = ResourceLoader.instance.GetEventBubble(transform.position + new Vector3(0, 2, 0));
