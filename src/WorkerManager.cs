@@ -148,11 +148,15 @@ public class WorkerManager : MonoBehaviour
             if (actionRoutines[index] != null) StopCoroutine(actionRoutines[index]);
 
             //행동 코루틴과 체력회복 코루틴 앞으로 한칸위으로 이동
+            // The reservations shift with them; the fired worker's one goes last, for the next recruit.
+            CollectReservation firedReservation = reservations[index];
             for (int i = index + 1; i < regenRoutine.Length; i++)
             {
                 actionRoutines[i - 1] = actionRoutines[i];
                 regenRoutine[i - 1] = regenRoutine[i];
+                reservations[i - 1] = reservations[i];
             }
+            reservations[reservations.Length - 1] = firedReservation;
 
             //게임오브젝트 삭제, 리스트에서 제거
             fireReservation.DestroyGameObject();
