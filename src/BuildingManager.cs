@@ -468,8 +468,8 @@ public class BuildingManager : MonoBehaviour
         }
     }
     /// <summary>
-    /// Unlike BuildCountUp there is no Deco case, so counting down a decoration logs an error.
-    /// Nothing stops a counter from going below zero.
+    /// Decorations are not counted, as in BuildCountUp. Nothing stops a counter from going below
+    /// zero.
     /// </summary>
     public void BuildCountDown(BuildingObjectType type)
     {
@@ -491,6 +491,8 @@ public class BuildingManager : MonoBehaviour
                 farmCount--; break;
             case BuildingObjectType.Spa:
                 spaCount--; break;
+            case BuildingObjectType.Deco:
+                break;
             default:
                 Debug.LogError("This Building Not Handled"); break;
         }
@@ -616,15 +618,7 @@ public class BuildingManager : MonoBehaviour
         // Every register call writes to disk, so placing many objects in one frame does many
         // saves.
         PlayerPrefs.Save();
-
-        // Quest progress is reported on every register call, including re-registrations of an
-        // object that was already in its list.
-        QuestManager.instance.OnBuildBuilding(type);
     }
-    /// <summary>
-    /// The spa has no case here, so removing it neither clears the reference nor resets its saved
-    /// count.
-    /// </summary>
     public void DeregisterBuilding(BuildingObjectType type, BuildingObject bObject)
     {
         switch (type)
@@ -679,6 +673,10 @@ public class BuildingManager : MonoBehaviour
                     PlayerPrefs.SetString("bd_fm" + i, farms[i].GetSaveString());
                 }
                 PlayerPrefs.SetInt("bdc_fm", farms.Count);
+                break;
+            case BuildingObjectType.Spa:
+                spa = null;
+                PlayerPrefs.SetInt("bdc_sp", 0);
                 break;
             case BuildingObjectType.Deco:
                 DeleteDeco(bObject);

@@ -215,6 +215,9 @@ public class BuildingObject : WorldObject
         BuildingManager.instance.RegisterBuilding(buildingType, this);
         PlayerData.ResetReputation();
         EndAnim();
+        // Quests hear of a finished building here, not of the registering again after a level-up
+        // or a reinstall.
+        QuestManager.instance.OnBuildBuilding(buildingType);
     }
     #endregion
 
