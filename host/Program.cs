@@ -144,8 +144,8 @@ namespace CampHost {
             for (int i = 0; i <= steps; i++) {
                 float half = Mathf.Lerp(d1, d2, (float)i / steps) * unit / 2f;
                 Input.touches = new[] {
-                    new Touch { fingerId = 0, position = centre - new Vector2(half, 0) },
-                    new Touch { fingerId = 1, position = centre + new Vector2(half, 0) }
+                    new Touch { position = centre - new Vector2(half, 0) },
+                    new Touch { position = centre + new Vector2(half, 0) }
                 };
                 Engine.Step();
             }

@@ -10,7 +10,7 @@ namespace UnityEngine {
     internal static class Cloner {
         private const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-        internal static Object Clone(Object original, Transform parent, bool worldSpace, Tuple<Vector3, Quaternion> posRot) {
+        internal static Object Clone(Object original, Transform parent, Tuple<Vector3, Quaternion> posRot) {
             GameObject source = original as GameObject ?? ((Component)original).gameObject;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
@@ -20,9 +20,7 @@ namespace UnityEngine {
                 CopyFields(pair.Key, pair.Value, map);
             }
 
-            // The copy is laid out inactive-free of lifecycle until it stands where it belongs.
-            Vector3 worldPos = source.transform.position;
-            Quaternion worldRot = source.transform.rotation;
+            // The copy is held inactive, so no message runs, until it stands where it belongs.
             bool active = root.activeSelfFlag;
             root.activeSelfFlag = false;
             if (posRot != null) {
@@ -31,14 +29,7 @@ namespace UnityEngine {
                 root.transform.rotation = posRot.Item2;
             }
             else if (parent != null) {
-                if (worldSpace) {
-                    root.transform.SetParent(parent, false);
-                    root.transform.position = worldPos;
-                    root.transform.rotation = worldRot;
-                }
-                else {
-                    root.transform.SetParent(parent, false);
-                }
+                root.transform.SetParent(parent, false);
             }
             root.activeSelfFlag = active;
             if (root.IsLive) {
@@ -60,7 +51,6 @@ namespace UnityEngine {
             GameObject copy = rect ? new GameObject(source.name, typeof(RectTransform)) : new GameObject(source.name);
             copy.activeSelfFlag = source.activeSelfFlag;
             copy.tag = source.tag;
-            copy.layer = source.layer;
             map[source] = copy;
             Transform st = source.transform, ct = copy.transform;
             map[st] = ct;

@@ -189,7 +189,6 @@ namespace UnityEngine {
     public class SpriteRenderer : Renderer {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX;
     }
 
     public class LineRenderer : Renderer {
@@ -234,18 +233,12 @@ namespace UnityEngine {
         public void SetLayerWeight(int layerIndex, float weight) {
             layerWeights[layerIndex] = weight;
         }
-
-        public float GetLayerWeight(int layerIndex) {
-            float w;
-            return layerWeights.TryGetValue(layerIndex, out w) ? w : (layerIndex == 0 ? 1f : 0f);
-        }
     }
 
     public class AudioSource : Behaviour {
         public AudioClip clip;
         public float volume = 1f;
         public bool loop;
-        public bool mute;
         public bool isPlaying { get; private set; }
 
         public void Play() {

@@ -3,10 +3,8 @@
 using System;
 using System.Globalization;
 
-namespace UnityEngine
-{
-    public struct Quaternion : IEquatable<Quaternion>
-    {
+namespace UnityEngine {
+    public struct Quaternion : IEquatable<Quaternion> {
         public float x;
         public float y;
         public float z;

@@ -1,12 +1,10 @@
 // Stand-in for the Unity engine's value types (UnityEngine): only the members this game calls.
-// Vectors: Vector2, Vector3 (float, == with a tiny tolerance) and Vector2Int, Vector3Int (exact ints).
+// Vectors: Vector2, Vector3 (float, == with a tiny tolerance) and Vector2Int (exact ints).
 using System;
 using System.Globalization;
 
-namespace UnityEngine
-{
-    public struct Vector2 : IEquatable<Vector2>
-    {
+namespace UnityEngine {
+    public struct Vector2 : IEquatable<Vector2> {
         public float x;
         public float y;
 
@@ -20,14 +18,6 @@ namespace UnityEngine
 
         public float sqrMagnitude => x * x + y * y;
         public float magnitude => (float)Math.Sqrt(x * x + y * y);
-
-        // A vector too short to have a direction gives zero.
-        public Vector2 normalized {
-            get {
-                float m = magnitude;
-                return m > 1e-5f ? new Vector2(x / m, y / m) : zero;
-            }
-        }
 
         public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
 
@@ -58,8 +48,7 @@ namespace UnityEngine
             string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y);
     }
 
-    public struct Vector3 : IEquatable<Vector3>
-    {
+    public struct Vector3 : IEquatable<Vector3> {
         public float x;
         public float y;
         public float z;
@@ -81,16 +70,6 @@ namespace UnityEngine
 
         public float sqrMagnitude => x * x + y * y + z * z;
         public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
-
-        // A vector too short to have a direction gives zero.
-        public Vector3 normalized {
-            get {
-                float m = magnitude;
-                return m > 1e-5f ? new Vector3(x / m, y / m, z / m) : zero;
-            }
-        }
-
-        public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
 
@@ -119,8 +98,7 @@ namespace UnityEngine
             string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
     }
 
-    public struct Vector2Int : IEquatable<Vector2Int>
-    {
+    public struct Vector2Int : IEquatable<Vector2Int> {
         public int x;
         public int y;
 
@@ -128,7 +106,6 @@ namespace UnityEngine
             this.x = x;
             this.y = y;
         }
-
         public static Vector2Int zero => new Vector2Int(0, 0);
         public static Vector2Int one => new Vector2Int(1, 1);
 
@@ -146,35 +123,5 @@ namespace UnityEngine
         public override int GetHashCode() => HashCode.Combine(x, y);
 
         public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0}, {1})", x, y);
-    }
-
-    public struct Vector3Int : IEquatable<Vector3Int>
-    {
-        public int x;
-        public int y;
-        public int z;
-
-        public Vector3Int(int x, int y, int z) {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-        }
-
-        public static Vector3Int zero => new Vector3Int(0, 0, 0);
-        public static Vector3Int one => new Vector3Int(1, 1, 1);
-
-        public static Vector3Int operator +(Vector3Int a, Vector3Int b) => new Vector3Int(a.x + b.x, a.y + b.y, a.z + b.z);
-        public static Vector3Int operator -(Vector3Int a, Vector3Int b) => new Vector3Int(a.x - b.x, a.y - b.y, a.z - b.z);
-
-        public static bool operator ==(Vector3Int a, Vector3Int b) => a.x == b.x && a.y == b.y && a.z == b.z;
-        public static bool operator !=(Vector3Int a, Vector3Int b) => !(a == b);
-
-        public static implicit operator Vector3(Vector3Int v) => new Vector3(v.x, v.y, v.z);
-
-        public bool Equals(Vector3Int other) => this == other;
-        public override bool Equals(object other) => other is Vector3Int v && this == v;
-        public override int GetHashCode() => HashCode.Combine(x, y, z);
-
-        public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0}, {1}, {2})", x, y, z);
     }
 }

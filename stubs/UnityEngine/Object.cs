@@ -60,19 +60,6 @@ namespace UnityEngine {
             }
         }
 
-        public static void DestroyImmediate(Object obj) {
-            if (!IsNull(obj)) {
-                Engine.DestroyNow(obj);
-            }
-        }
-
-        public static void DontDestroyOnLoad(Object obj) {
-            GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
-            if (go != null) {
-                go.transform.root.gameObject.keepOnLoad = true;
-            }
-        }
-
         public static T FindObjectOfType<T>() where T : Object {
             foreach (Object o in Engine.FindAll(typeof(T))) {
                 return (T)o;
@@ -88,44 +75,20 @@ namespace UnityEngine {
             return list.ToArray();
         }
 
-        public static Object Instantiate(Object original) {
-            return Cloner.Clone(original, null, false, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent) {
-            return Cloner.Clone(original, parent, false, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) {
-            return Cloner.Clone(original, parent, instantiateInWorldSpace, null);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
-            return Cloner.Clone(original, null, true, Tuple.Create(position, rotation));
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) {
-            return Cloner.Clone(original, parent, true, Tuple.Create(position, rotation));
-        }
-
         public static T Instantiate<T>(T original) where T : Object {
-            return (T)Cloner.Clone(original, null, false, null);
+            return (T)Cloner.Clone(original, null, null);
         }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object {
-            return (T)Cloner.Clone(original, parent, false, null);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object {
-            return (T)Cloner.Clone(original, parent, instantiateInWorldSpace, null);
+            return (T)Cloner.Clone(original, parent, null);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object {
-            return (T)Cloner.Clone(original, null, true, Tuple.Create(position, rotation));
+            return (T)Cloner.Clone(original, null, Tuple.Create(position, rotation));
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object {
-            return (T)Cloner.Clone(original, parent, true, Tuple.Create(position, rotation));
+            return (T)Cloner.Clone(original, parent, Tuple.Create(position, rotation));
         }
     }
 
@@ -133,9 +96,7 @@ namespace UnityEngine {
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfFlag = true;
         internal bool isAsset;
-        internal bool keepOnLoad;
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") {
         }
@@ -275,16 +236,6 @@ namespace UnityEngine {
             return list.ToArray();
         }
 
-        public T GetComponentInParent<T>() {
-            for (Transform t = transform; t != null; t = t.parentInternal) {
-                T c = t.gameObject.GetComponent<T>();
-                if (c != null) {
-                    return c;
-                }
-            }
-            return default(T);
-        }
-
         public static GameObject Find(string name) {
             foreach (Object o in Engine.FindAll(typeof(GameObject))) {
                 if (o.name == name) {
@@ -292,19 +243,6 @@ namespace UnityEngine {
                 }
             }
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag) {
-            foreach (Object o in Engine.FindAll(typeof(GameObject))) {
-                if (((GameObject)o).tag == tag) {
-                    return (GameObject)o;
-                }
-            }
-            return null;
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag) {
-            return FindWithTag(tag);
         }
     }
 
@@ -358,10 +296,6 @@ namespace UnityEngine {
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) {
             return gameObjectRef.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public T GetComponentInParent<T>() {
-            return gameObjectRef.GetComponentInParent<T>();
         }
     }
 
@@ -420,10 +354,6 @@ namespace UnityEngine {
         private IEnumerator InvokeRoutine(MethodInfo m, float time) {
             yield return new WaitForSeconds(time);
             m.Invoke(this, null);
-        }
-
-        public static void print(object message) {
-            Debug.Log(message);
         }
     }
 

@@ -3,7 +3,6 @@
 namespace UnityEngine {
     public class AsyncOperation : YieldInstruction {
         public bool isDone { get; internal set; }
-        public bool allowSceneActivation = true;
 
         public float progress {
             get { return isDone ? 1f : 0.9f; }
@@ -13,10 +12,6 @@ namespace UnityEngine {
 
 namespace UnityEngine.SceneManagement {
     public static class SceneManager {
-        public static void LoadScene(int sceneBuildIndex) {
-            Engine.RequestScene(sceneBuildIndex);
-        }
-
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) {
             Engine.RequestScene(sceneBuildIndex);
             return new AsyncOperation();

@@ -55,10 +55,6 @@ namespace UnityEngine {
             Console.Out.WriteLine(message);
         }
 
-        public static void LogWarning(object message) {
-            Console.Out.WriteLine(message);
-        }
-
         public static void LogError(object message) {
             Console.Error.WriteLine(message);
         }
@@ -133,14 +129,6 @@ namespace UnityEngine {
         public static string GetString(string key, string defaultValue = "") {
             string s;
             return values.TryGetValue(key, out s) ? s : defaultValue;
-        }
-
-        public static bool HasKey(string key) {
-            return values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key) {
-            values.Remove(key);
         }
 
         public static void DeleteAll() {
@@ -221,14 +209,9 @@ namespace UnityEngine {
         private static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         private static readonly bool[] mouseDown = new bool[3];
-        private static readonly bool[] mouseHeld = new bool[3];
 
         public static Vector3 mousePosition { get; set; }
         public static Touch[] touches { get; set; } = new Touch[0];
-
-        public static int touchCount {
-            get { return touches.Length; }
-        }
 
         public static void PressKey(KeyCode key) {
             held.Add(key);
@@ -237,7 +220,6 @@ namespace UnityEngine {
 
         public static void PressMouse(int button) {
             mouseDown[button] = true;
-            mouseHeld[button] = true;
         }
 
         public static bool GetKeyDown(KeyCode key) {
@@ -252,17 +234,12 @@ namespace UnityEngine {
             return mouseDown[button];
         }
 
-        public static bool GetMouseButton(int button) {
-            return mouseHeld[button];
-        }
-
         /// <summary>A key or button pressed for one frame is let go when the frame ends.</summary>
         internal static void EndFrame() {
             held.Clear();
             down.Clear();
             for (int i = 0; i < 3; i++) {
                 mouseDown[i] = false;
-                mouseHeld[i] = false;
             }
         }
 

@@ -89,10 +89,6 @@ namespace UnityEngine {
             }
         }
 
-        public void Rotate(float x, float y, float z) {
-            Rotate(new Vector3(x, y, z));
-        }
-
         public Transform parent {
             get { return parentInternal; }
             set { SetParent(value, true); }
@@ -106,14 +102,6 @@ namespace UnityEngine {
                 }
                 return t;
             }
-        }
-
-        public int childCount {
-            get { return childList.Count; }
-        }
-
-        public Transform GetChild(int index) {
-            return childList[index];
         }
 
         public void SetParent(Transform newParent, bool worldPositionStays = true) {
@@ -160,14 +148,6 @@ namespace UnityEngine {
             siblings.Insert(Mathf.Clamp(index, 0, siblings.Count), this);
         }
 
-        public void SetAsFirstSibling() {
-            SetSiblingIndex(0);
-        }
-
-        public void SetAsLastSibling() {
-            SetSiblingIndex(int.MaxValue);
-        }
-
         public Transform Find(string path) {
             Transform current = this;
             foreach (string part in path.Split('/')) {
@@ -184,15 +164,6 @@ namespace UnityEngine {
                 current = next;
             }
             return current;
-        }
-
-        public bool IsChildOf(Transform other) {
-            for (Transform t = this; t != null; t = t.parentInternal) {
-                if (t == other) {
-                    return true;
-                }
-            }
-            return false;
         }
 
         public IEnumerator GetEnumerator() {
