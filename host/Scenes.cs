@@ -14,7 +14,7 @@ namespace CampHost {
         }
 
         public static void Build(int index) {
-            Engine.BeginScene(index);
+            Engine.BeginScene();
             switch (index) {
                 case 0: Intro(); break;
                 case 1: MainScene(); break;

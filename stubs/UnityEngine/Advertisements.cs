@@ -16,9 +16,6 @@ namespace UnityEngine.Advertisements {
     public static class Advertisement {
         public static bool isInitialized { get; private set; }
 
-        /// <summary>How many ads have been shown (what a player would have watched).</summary>
-        public static int ShownCount { get; private set; }
-
         public static void Initialize(string gameId) {
             isInitialized = true;
         }
@@ -28,7 +25,6 @@ namespace UnityEngine.Advertisements {
         }
 
         public static void Show(string placementId, ShowOptions options) {
-            ShownCount++;
             Debug.Log("[ad] played to its end");
             if (options != null && options.resultCallback != null) {
                 options.resultCallback(ShowResult.Finished);

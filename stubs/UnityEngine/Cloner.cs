@@ -59,7 +59,6 @@ namespace UnityEngine {
             ct.localScale = st.localScale;
             if (rect) {
                 ((RectTransform)ct).sizeDelta = ((RectTransform)st).sizeDelta;
-                ((RectTransform)ct).pivot = ((RectTransform)st).pivot;
             }
             for (int i = 1; i < source.components.Count; i++) {
                 Component sc = source.components[i];

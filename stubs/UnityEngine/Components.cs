@@ -85,22 +85,6 @@ namespace UnityEngine {
         }
     }
 
-    public class CircleCollider2D : Collider2D {
-        public float radius = 0.5f;
-
-        internal override Vector2 HalfExtent {
-            get {
-                Vector3 s = transform.lossyScale;
-                float r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y));
-                return new Vector2(r, r);
-            }
-        }
-
-        public override bool OverlapPoint(Vector2 point) {
-            return Vector2.Distance(point, Center) <= HalfExtent.x;
-        }
-    }
-
     public struct RaycastHit2D {
         public Collider2D collider { get; internal set; }
         public Vector2 point { get; internal set; }

@@ -10,7 +10,6 @@ namespace UnityEngine.EventSystems {
     public class PointerEventData : BaseEventData {
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
-        public Vector2 pressPosition { get; set; }
     }
 
     public interface IEventSystemHandler {
@@ -22,10 +21,6 @@ namespace UnityEngine.EventSystems {
 
     public interface IPointerDownHandler : IEventSystemHandler {
         void OnPointerDown(PointerEventData eventData);
-    }
-
-    public interface IPointerUpHandler : IEventSystemHandler {
-        void OnPointerUp(PointerEventData eventData);
     }
 
     public interface IDragHandler : IEventSystemHandler {
@@ -77,7 +72,7 @@ namespace UnityEngine.EventSystems {
         }
 
         public static void PointerDown(Vector2 screen) {
-            PointerEventData e = new PointerEventData { position = screen, pressPosition = screen };
+            PointerEventData e = new PointerEventData { position = screen };
             IPointerDownHandler down = Target<IPointerDownHandler>(screen);
             IPointerClickHandler click = Target<IPointerClickHandler>(screen);
             IDragHandler drag = Target<IDragHandler>(screen);
@@ -96,13 +91,9 @@ namespace UnityEngine.EventSystems {
             }
         }
 
-        /// <summary>Pointer up; a click follows when the press and release are on the same handler's object.</summary>
+        /// <summary>Pointer up: a click follows when the press and release are on the same handler's object.</summary>
         public static void PointerUp(Vector2 screen) {
             PointerEventData e = new PointerEventData { position = screen };
-            IPointerUpHandler up = Target<IPointerUpHandler>(screen);
-            if (up != null) {
-                up.OnPointerUp(e);
-            }
             IPointerClickHandler click = Target<IPointerClickHandler>(screen);
             if (click != null && pressed != null && ObjectOf(click) == pressed) {
                 click.OnPointerClick(e);

@@ -60,13 +60,6 @@ namespace UnityEngine {
             }
         }
 
-        public static T FindObjectOfType<T>() where T : Object {
-            foreach (Object o in Engine.FindAll(typeof(T))) {
-                return (T)o;
-            }
-            return null;
-        }
-
         public static T[] FindObjectsOfType<T>() where T : Object {
             List<T> list = new List<T>();
             foreach (Object o in Engine.FindAll(typeof(T))) {

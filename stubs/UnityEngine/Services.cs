@@ -9,21 +9,12 @@ using System.Text;
 namespace UnityEngine {
     public static class Time {
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float timeScale = 1f;
 
         internal static void Advance(float step) {
-            unscaledDeltaTime = step;
             deltaTime = step * timeScale;
             time += deltaTime;
-        }
-
-        internal static void Reset() {
-            deltaTime = 0;
-            unscaledDeltaTime = 0;
-            time = 0;
-            timeScale = 1f;
         }
     }
 
@@ -241,12 +232,6 @@ namespace UnityEngine {
             for (int i = 0; i < 3; i++) {
                 mouseDown[i] = false;
             }
-        }
-
-        internal static void Reset() {
-            EndFrame();
-            touches = new Touch[0];
-            mousePosition = Vector3.zero;
         }
     }
 }

@@ -174,7 +174,6 @@ namespace UnityEngine {
     /// <summary>A UI element's transform: its anchored position is its local position in the canvas.</summary>
     public class RectTransform : Transform {
         public Vector2 sizeDelta = new Vector2(100, 100);
-        public Vector2 pivot = new Vector2(0.5f, 0.5f);
 
         public Vector2 anchoredPosition {
             get { return localPosition; }

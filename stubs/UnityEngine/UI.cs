@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's UI components (UnityEngine.UI) and UnityEvent: Text, Image, Button, Toggle,
-// Slider, InputField, ScrollRect and CanvasGroup keep their values; onClick and onValueChanged are events
-// whose listeners run, listeners wired as in the inspector (persistent calls) are copied with the prefab.
+// Slider, InputField, ScrollRect and CanvasGroup keep their values; onClick and onValueChanged are events that
+// run their listeners, which are wired as in the inspector (persistent calls) and copied with the prefab.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -51,41 +51,15 @@ namespace UnityEngine {
 
     [Serializable]
     public class UnityEvent : UnityEventBase {
-        private List<Action> listeners = new List<Action>();
-
-        public void AddListener(Action call) {
-            listeners.Add(call);
-        }
-
-        public void RemoveAllListeners() {
-            listeners.Clear();
-        }
-
         public void Invoke() {
             InvokePersistent(null);
-            foreach (Action a in listeners.ToArray()) {
-                a();
-            }
         }
     }
 
     [Serializable]
     public class UnityEvent<T> : UnityEventBase {
-        private List<Action<T>> listeners = new List<Action<T>>();
-
-        public void AddListener(Action<T> call) {
-            listeners.Add(call);
-        }
-
-        public void RemoveAllListeners() {
-            listeners.Clear();
-        }
-
         public void Invoke(T value) {
             InvokePersistent(value);
-            foreach (Action<T> a in listeners.ToArray()) {
-                a(value);
-            }
         }
     }
 }
