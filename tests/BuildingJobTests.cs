@@ -31,31 +31,6 @@ namespace CampCats.Tests {
                 + "\npress UI_BuildPanel." + (purchase ? "OnClickPurchase" : "OnClickBuild") + "\nwait 1.5\n";
         }
 
-        /// <summary>The saved game past the tutorial, with "key\tvalue" lines put in place of its own (an empty
-        /// value drops the key).</summary>
-        private static HostRun Save(string changes = "") {
-            HostRun run = Saves.PastTutorial();
-            Dictionary<string, string> prefs = new Dictionary<string, string>();
-            foreach (string line in File.ReadAllLines(run.Prefs).Concat(changes.Split('\n'))) {
-                string[] kv = line.Split('\t');
-                if (kv.Length == 2) {
-                    prefs[kv[0].Trim('\uFEFF')] = kv[1];
-                }
-            }
-            File.WriteAllLines(run.Prefs, prefs.Where(p => p.Value.Length > 0).Select(p => p.Key + "\t" + p.Value));
-            return run;
-        }
-
-        private static string Pref(HostRun run, string key) {
-            foreach (string line in run.PrefsText.Split('\n')) {
-                string[] kv = line.TrimEnd('\r').Split('\t');
-                if (kv.Length == 2 && kv[0].Trim('\uFEFF') == key) {
-                    return kv[1];
-                }
-            }
-            return null;
-        }
-
         /// <summary>What each `show` printed, in order.</summary>
         private static string[] Shows(HostRun run) {
             return run.Output.Replace("\r", string.Empty).Split("> show\n").Skip(1).ToArray();
@@ -70,7 +45,7 @@ namespace CampCats.Tests {
         // locked until level 2; the last decoration, the blue sakura, costs 200 and has no limit.
         [Fact]
         public void ThePanelShowsEachTabAndSelection() {
-            using (HostRun run = Save()) {
+            using (HostRun run = Saves.PastTutorial()) {
                 run.Run(Panel + "show\npress UI_BuildPanel.OnClickBuilding 1\nshow\npress UI_BuildPanel.OnClickBuildTab 1\nshow\n"
                     + "press UI_BuildPanel.OnClickBuildTab 2\npress UI_BuildPanel.OnClickBuilding 10\nshow\n");
                 string[] shows = Shows(run);
@@ -98,11 +73,11 @@ namespace CampCats.Tests {
         [InlineData(0, 2, 10, true, "구매에 필요한 돈이 부족하다냥.")]
         [InlineData(1, 0, 0, false, "액션에 필요한 재료가 부족하다냥.")]
         public void ABuildIsRefusedWithItsNotice(int levels, int tab, int element, bool purchase, string notice) {
-            using (HostRun run = Save()) {
+            using (HostRun run = Saves.PastTutorial()) {
                 run.Run(Debug(levels) + Panel + Pick(tab, element, purchase).Replace("wait 1.5", "wait 0.3") + "show\n");
                 Assert.Contains("ScreenCanvas/HUD/Notice: " + notice, run.Output);
                 Assert.Contains("panel: Build(Clone)", run.Output);
-                Assert.Equal("1", Pref(run, "bdc_tt"));
+                Assert.Equal("1", run.Pref("bdc_tt"));
                 Assert.Equal(string.Empty, run.Errors);
             }
         }
@@ -113,7 +88,7 @@ namespace CampCats.Tests {
         // cloth is used and the hammer comes back.
         [Fact]
         public void ATentIsBuiltWithMaterialsOnAGreenSpot() {
-            using (HostRun run = Save("iv7\t5\nwk_0\t사장,1,20,10,10,10,10,10,20")) {
+            using (HostRun run = Saves.PastTutorial("iv7\t5\nwk_0\t사장,1,20,10,10,10,10,10,20")) {
                 run.Run(Debug(1) + Panel + Pick(0, 0, false) + Confirm + "wait 0.3\nshow\ndrag 29 38 34 37.5\n" + Confirm
                     + "wait 8\ntap 34 37.5\nwait 0.3\nshow\nwait 12\ntap 34 37.5\nwait 1.5\nshow\n" + Panel + "show\n");
                 string[] shows = Shows(run);
@@ -121,11 +96,11 @@ namespace CampCats.Tests {
                 Assert.Contains("ObjectInterface/Level: \n", shows[1]);
                 Assert.Contains("ObjectInterface/Level: Lv 1\n", shows[2]);
                 Assert.Contains("WorkerSlot0/Energy: 15/20\n", shows[2]);
-                Assert.Equal("1,33,36,0,0", Pref(run, "bd_tt1"));
-                Assert.Equal("2", Pref(run, "bdc_tt"));
+                Assert.Equal("1,33,36,0,0", run.Pref("bd_tt1"));
+                Assert.Equal("2", run.Pref("bdc_tt"));
                 Assert.Contains("현재 추가 건설 불가능\\n현재 2개 설치됨", shows[3]);
-                Assert.Equal("0", Pref(run, "iv7"));
-                Assert.Equal("1", Pref(run, "iv10"));
+                Assert.Equal("0", run.Pref("iv7"));
+                Assert.Equal("1", run.Pref("iv10"));
                 Assert.Equal(string.Empty, run.Errors);
             }
         }
@@ -135,16 +110,16 @@ namespace CampCats.Tests {
         // quest hears of it.
         [Fact]
         public void AHammockIsBoughtWithConesAndCancelRemovesIt() {
-            using (HostRun run = Save("iv_pc\t600\nquest0\t5,0\nwk_0\t사장,1,20,10,10,10,10,10,20")) {
+            using (HostRun run = Saves.PastTutorial("iv_pc\t600\nquest0\t5,0\nwk_0\t사장,1,20,10,10,10,10,10,20")) {
                 run.Run(Debug(1) + Panel + Pick(1, 0) + "drag 29 38 46 30\npress BuildingGuide.OnClickButton false\nwait 1\n"
                     + Panel + "show\n" + Pick(1, 0) + "drag 29 38 46 30\n" + Confirm + "wait 40\n" + Panel + "press UI_BuildPanel.OnClickBuildTab 1\nshow\n");
                 string[] shows = Shows(run);
                 Assert.Contains("TopBar/PineCone: 600\n", shows[0]);
                 Assert.Contains("TopBar/PineCone: 100\n", shows[1]);
                 Assert.Contains("현재 추가 건설 불가능\\n현재 1개 설치됨", shows[1]);
-                Assert.Equal("1,44,30", Pref(run, "bd_hm0"));
-                Assert.Equal("1", Pref(run, "bdc_hm"));
-                Assert.Equal("5,1", Pref(run, "quest0"));
+                Assert.Equal("1,44,30", run.Pref("bd_hm0"));
+                Assert.Equal("1", run.Pref("bdc_hm"));
+                Assert.Equal("5,1", run.Pref("quest0"));
                 Assert.Equal(string.Empty, run.Errors);
             }
         }
@@ -167,7 +142,7 @@ namespace CampCats.Tests {
                 commands += "press DebugManager.OnClickWorkerLevelUp\n" + Panel + Pick(kind.tab, kind.element)
                     + (kind.spot != null ? "drag 29 38 " + kind.spot + "\n" : string.Empty) + Confirm + "wait 70\n";
             }
-            using (HostRun run = Save()) {
+            using (HostRun run = Saves.PastTutorial()) {
                 run.Run(commands + "show\n");
                 Assert.Contains("TopBar/Reputation: 3350\n", Shows(run)[0]);
                 string[] saved = {
@@ -193,11 +168,11 @@ namespace CampCats.Tests {
         // "two tents" quest (101) at one.
         [Fact]
         public void LevelUpAndReinstallAreNoNewBuildingForQuests() {
-            using (HostRun run = Save("quest0\t101,1\niv_pc\t100")) {
+            using (HostRun run = Saves.PastTutorial("quest0\t101,1\niv_pc\t100")) {
                 run.Run(TapTent + "press UI_ObjectInterface.OnClickButton 2\nwait 0.5\npress UI_LevelUpPanel.OnClickPurchase\nwait 1\n"
                     + TapTent + "press UI_ObjectInterface.OnClickButton 0\ndrag 29 37.5 34 37.5\n" + Confirm + "wait 1\n");
-                Assert.Equal("2,33,36,0,0", Pref(run, "bd_tt0"));
-                Assert.Equal("101,1", Pref(run, "quest0"));
+                Assert.Equal("2,33,36,0,0", run.Pref("bd_tt0"));
+                Assert.Equal("101,1", run.Pref("quest0"));
             }
         }
 
@@ -206,14 +181,14 @@ namespace CampCats.Tests {
         // moved in, reinstalling is refused with notice 3.
         [Fact]
         public void ATentIsReinstalledOrPutBack() {
-            using (HostRun run = Save()) {
+            using (HostRun run = Saves.PastTutorial()) {
                 run.Run(TapTent + "press UI_ObjectInterface.OnClickButton 0\ndrag 29 37.5 34 37.5\npress BuildingGuide.OnClickButton false\n"
                     + "wait 0.5\n" + TapTent + "show\npress UI_ObjectInterface.OnClickButton 0\ndrag 29 37.5 34 37.5\n" + Confirm
                     + "wait 30\ntap 34 37.5\nwait 1.5\npress UI_ObjectInterface.OnClickButton 0\nwait 0.3\nshow\n");
                 string[] shows = Shows(run);
                 Assert.Contains("ObjectInterface/Level: Lv 1\n", shows[0]);
-                Assert.Equal("1,33,36,0,0", Pref(run, "bd_tt0"));
-                Assert.Equal("1", Pref(run, "bdc_tt"));
+                Assert.Equal("1,33,36,0,0", run.Pref("bd_tt0"));
+                Assert.Equal("1", run.Pref("bdc_tt"));
                 Assert.Contains("ScreenCanvas/HUD/Notice: 손님이 없는 건물만 옮길 수 있다냥.", shows[1]);
                 Assert.Equal(string.Empty, run.Errors);
             }
@@ -228,10 +203,10 @@ namespace CampCats.Tests {
         [InlineData("cp_lv\t5\nbd_sp\t1,38,54\nbdc_sp\t1", "43 56", 0, "bdc_sp", "150")]
         public void DemolishAsksAndTheBuildingStaysGone(string saved, string spot, int button, string countKey, string reputation) {
             string tap = "tap " + spot + "\nwait 1.5\npress UI_ObjectInterface.OnClickButton " + button + "\nwait 0.3\n";
-            using (HostRun run = Save(saved)) {
+            using (HostRun run = Saves.PastTutorial(saved)) {
                 run.Run(tap + "show\npress UI_AreYouSurePanel.OnClickNo\nwait 0.5\n" + tap + Yes);
                 Assert.Contains("CameraSpaceOverlay/YesNo(Clone)/Frame/Text: 정말 철거 할꺼냥?", Shows(run)[0]);
-                Assert.Equal("0", Pref(run, countKey));
+                Assert.Equal("0", run.Pref(countKey));
                 Assert.Equal(string.Empty, run.Errors);
 
                 run.Run("wait 1\nshow\n");
@@ -243,10 +218,10 @@ namespace CampCats.Tests {
         // Guests who have moved in block demolishing: notice 16, and the tent stays.
         [Fact]
         public void DemolishIsRefusedWhileGuestsAreIn() {
-            using (HostRun run = Save()) {
+            using (HostRun run = Saves.PastTutorial()) {
                 run.Run("wait 30\n" + TapTent + "press UI_ObjectInterface.OnClickButton 1\nwait 0.3\nshow\n");
                 Assert.Contains("ScreenCanvas/HUD/Notice: 손님이 없는 건물만 철거할 수 있다냥.", run.Output);
-                Assert.Equal("1", Pref(run, "bdc_tt"));
+                Assert.Equal("1", run.Pref("bdc_tt"));
             }
         }
 
@@ -255,7 +230,7 @@ namespace CampCats.Tests {
         [Fact]
         public void ATentLevelsUpWithConesToTenAndKeepsItsLevel() {
             string levelUp = TapTent + "press UI_ObjectInterface.OnClickButton 2\nwait 0.5\n";
-            using (HostRun run = Save()) {
+            using (HostRun run = Saves.PastTutorial()) {
                 run.Run(Debug(0, 5) + levelUp + "show\npress UI_LevelUpPanel.OnClickPurchase\nwait 1\n"
                     + Times(levelUp + "press UI_LevelUpPanel.OnClickPurchase\nwait 1", 8) + TapTent + "show\n");
                 string[] shows = Shows(run);
@@ -264,7 +239,7 @@ namespace CampCats.Tests {
                 Assert.Contains("LevelUp(Clone)/Frame/MaterialButton/Count: 2\n", shows[0]);
                 Assert.Contains("ObjectInterface/Level: Lv 10\n", shows[1]);
                 Assert.Contains("TopBar/PineCone: 500\n", shows[1]);
-                Assert.Equal("10,28,36,0,0", Pref(run, "bd_tt0"));
+                Assert.Equal("10,28,36,0,0", run.Pref("bd_tt0"));
                 Assert.Equal(string.Empty, run.Errors);
 
                 run.Run(TapTent + "show\n");
@@ -277,7 +252,7 @@ namespace CampCats.Tests {
         [Fact]
         public void ATentLevelsUpWithItsMaterialAndRefusesWithoutIt() {
             string levelUp = TapTent + "press UI_ObjectInterface.OnClickButton 2\nwait 0.5\n";
-            using (HostRun run = Save("iv7\t2")) {
+            using (HostRun run = Saves.PastTutorial("iv7\t2")) {
                 run.Run(levelUp + "press UI_LevelUpPanel.OnClickUseMaterial\nwait 1\n" + levelUp + "press UI_LevelUpPanel.OnClickPurchase\n"
                     + "wait 0.3\nshow\nwait 3\npress UI_LevelUpPanel.OnClickUseMaterial\nwait 0.3\nshow\n");
                 string[] shows = Shows(run);
@@ -285,8 +260,8 @@ namespace CampCats.Tests {
                 Assert.Contains("ScreenCanvas/HUD/Notice: 건물 레벨업에 필요한 돈이 부족하다냥.", shows[0]);
                 Assert.Contains("ScreenCanvas/HUD/Notice: 건물 레벨업에 필요한 재료가 부족하다냥.", shows[1]);
                 Assert.Contains("panel: LevelUp(Clone)", shows[1]);
-                Assert.Equal("2,28,36,0,0", Pref(run, "bd_tt0"));
-                Assert.Equal("0", Pref(run, "iv7"));
+                Assert.Equal("2,28,36,0,0", run.Pref("bd_tt0"));
+                Assert.Equal("0", run.Pref("iv7"));
             }
         }
 
@@ -296,7 +271,7 @@ namespace CampCats.Tests {
         [InlineData("", "Energy: 5/22\n")]
         [InlineData("iv0\t0", "Notice: 액션에 필요한 재료가 부족하다냥. (통나무1개)")]
         public void CampfireFuelBuffsTheWorkersForAMinute(string saved, string lit) {
-            using (HostRun run = Save(saved)) {
+            using (HostRun run = Saves.PastTutorial(saved)) {
                 run.Run("tap 29 33\nwait 1.5\npress UI_ObjectInterface.OnClickButton 0\nwait 0.3\nshow\nwait 10\nshow\nwait 70\nshow\n");
                 string[] shows = Shows(run);
                 Assert.Contains(lit, shows[0] + shows[1]);
@@ -310,15 +285,15 @@ namespace CampCats.Tests {
         // four sweet potatoes drop by the plots and are caught by dragging over them. The field is empty again.
         [Fact]
         public void AFarmIsPlantedWateredAndHarvested() {
-            using (HostRun run = Save("cp_lv\t3\nbd_fm0\t1,11,10\nbdc_fm\t1\niv41\t1\nwk_0\t사장,1,20,10,10,10,10,10,20")) {
+            using (HostRun run = Saves.PastTutorial("cp_lv\t3\nbd_fm0\t1,11,10\nbdc_fm\t1\niv41\t1\nwk_0\t사장,1,20,10,10,10,10,10,20")) {
                 run.Run("tap 17.5 13.5\nwait 1.5\npress UI_ObjectInterface.OnClickButton 0\nwait 0.5\nshow\npress UI_ItemSlot.OnClickSlot\n"
                     + Times("wait 80\ntap 17.5 15.5", 3) + "wait 30\ndrag 14.5 15 20.5 15\ndrag 14.5 12 20.5 12\nwait 1\n");
                 Assert.Contains("ItemSelect(Clone)/Frame/Title: 씨앗\n", Shows(run)[0]);
                 Assert.Contains("ItemSlot(Clone)/Explain: 고구마 씨앗\n", Shows(run)[0]);
-                Assert.Equal("0", Pref(run, "iv41"));
-                Assert.Equal("2", Pref(run, "iv9"));
-                Assert.Equal("4", Pref(run, "iv51"));
-                Assert.Equal("1", Pref(run, "farm_empty11"));
+                Assert.Equal("0", run.Pref("iv41"));
+                Assert.Equal("2", run.Pref("iv9"));
+                Assert.Equal("4", run.Pref("iv51"));
+                Assert.Equal("1", run.Pref("farm_empty11"));
                 Assert.Equal(string.Empty, run.Errors);
             }
         }
@@ -329,7 +304,7 @@ namespace CampCats.Tests {
         [InlineData(true)]
         [InlineData(false)]
         public void ATentTakesNewGuestsOnlyOnceCleaned(bool tapBubbles) {
-            using (HostRun run = Save()) {
+            using (HostRun run = Saves.PastTutorial()) {
                 run.Run(Times(tapBubbles ? "tap 29 39.5\nwait 1.5\ntap 29 39.5\nwait 28.5" : "wait 30", 30));
                 int families = Count(run.Output, "Empty House Exist");
                 Assert.True(tapBubbles ? families >= 2 : families == 1, families + " families");

@@ -35,6 +35,17 @@ namespace CampCats.Tests {
             get { return File.Exists(Prefs) ? File.ReadAllText(Prefs, Encoding.UTF8) : string.Empty; }
         }
 
+        /// <summary>The saved value of a PlayerPrefs key, or null.</summary>
+        public string Pref(string key) {
+            foreach (string line in PrefsText.Split('\n')) {
+                string[] kv = line.Split('\t');
+                if (kv.Length == 2 && kv[0] == key) {
+                    return kv[1];
+                }
+            }
+            return null;
+        }
+
         public void Dispose() {
             if (File.Exists(Prefs)) {
                 File.Delete(Prefs);

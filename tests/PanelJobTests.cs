@@ -14,11 +14,6 @@ namespace CampCats.Tests {
             return run.Output.Replace("\r", string.Empty).Split("> show\n");
         }
 
-        private static string Pref(HostRun run, string key) {
-            Match m = Regex.Match(run.PrefsText, "^" + key + "\t(.*)$", RegexOptions.Multiline);
-            return m.Success ? m.Groups[1].Value.TrimEnd('\r') : null;
-        }
-
         [Fact]
         public void WorkshopCraftsTheRepeatedRecipeForItsScaledTime() {
             using (HostRun run = Saves.PastTutorial()) {
@@ -37,8 +32,8 @@ namespace CampCats.Tests {
                 Assert.DoesNotContain("ItemSlot(Clone)/Count: 3\n", shows[3]);
                 Assert.Contains("ItemSlot(Clone)/Count: 12\n", shows[3]);
                 Assert.Contains("WorkerSlot0/Energy: 0/20", shows[4]);
-                Assert.Equal("3", Pref(run, "iv7"));
-                Assert.Equal("12", Pref(run, "iv0"));
+                Assert.Equal("3", run.Pref("iv7"));
+                Assert.Equal("12", run.Pref("iv0"));
                 Assert.Equal(string.Empty, run.Errors);
             }
         }
@@ -56,7 +51,7 @@ namespace CampCats.Tests {
                 run.Run(commands + "wait 0.5\nshow\n");
                 Assert.Contains(Notice + notice + "\n", run.Output.Replace("\r", string.Empty));
                 Assert.Contains("panel: " + panel, run.Output);
-                Assert.Equal("15", Pref(run, "iv0"));
+                Assert.Equal("15", run.Pref("iv0"));
                 Assert.Equal("6/20", Regex.Match(run.Output, "WorkerSlot0/Energy: (\\S+)").Groups[1].Value);
                 Assert.Equal(string.Empty, run.Errors);
             }
@@ -77,9 +72,9 @@ namespace CampCats.Tests {
                 // 라면 ← 생 라면, 생수: two of them.
                 Assert.Contains("Kitchen(Clone)/Frame/Material1/Count: x2", shows[3]);
                 Assert.Contains("Kitchen(Clone)/Frame/CostEnergy: 2", shows[3]);
-                Assert.Equal("2", Pref(run, "iv21"));
-                Assert.Equal("7", Pref(run, "iv20"));
-                Assert.Equal("8", Pref(run, "iv9"));
+                Assert.Equal("2", run.Pref("iv21"));
+                Assert.Equal("7", run.Pref("iv20"));
+                Assert.Equal("8", run.Pref("iv9"));
                 Assert.Equal(string.Empty, run.Errors);
             }
         }
@@ -99,9 +94,9 @@ namespace CampCats.Tests {
                 Assert.Contains("panel: Shop(Clone)", shows[2]);
                 Assert.Contains("TopBar/GoldCone: 30\n", shows[3]);
                 Assert.Contains("TopBar/PineCone: 200\n", shows[3]);
-                Assert.Equal("13", Pref(run, "iv20"));
-                Assert.Equal("1", Pref(run, "iv15"));
-                Assert.Null(Pref(run, "iv14"));
+                Assert.Equal("13", run.Pref("iv20"));
+                Assert.Equal("1", run.Pref("iv15"));
+                Assert.Null(run.Pref("iv14"));
                 Assert.Equal(string.Empty, run.Errors);
             }
         }
@@ -140,8 +135,8 @@ namespace CampCats.Tests {
                 // The recruit achievement follows the worker count.
                 Assert.Matches("근로자를 고용해라냥\nCameraSpace/Quest\\(Clone\\)/Frame/Content/QuestElement\\(Clone\\)/Reward: 30\n"
                     + "CameraSpace/Quest\\(Clone\\)/Frame/Content/QuestElement\\(Clone\\)/Progress: 2/2", shows[4].Replace("\\n", "\n"));
-                Assert.Equal("2", Pref(run, "wk_ct"));
-                Assert.StartsWith("프랭크,", Pref(run, "wk_1"));
+                Assert.Equal("2", run.Pref("wk_ct"));
+                Assert.StartsWith("프랭크,", run.Pref("wk_1"));
                 Assert.Equal(string.Empty, run.Errors);
 
                 run.Run("show\n");
@@ -171,9 +166,9 @@ namespace CampCats.Tests {
                 Assert.Contains(Notice + "근로자 고용에 필요한 돈이 부족하다냥.", shows[4]);
                 Assert.Contains(Notice + "채용 공고를 내는데 필요한 돈이 부족하다냥.", shows[5]);
                 Assert.Contains(Notice + "더이상 슬롯을 확장할 수 없다냥.", shows[6]);
-                Assert.Equal("3", Pref(run, "wk_sp"));
-                Assert.Equal("30", Pref(run, "iv_gc"));
-                Assert.Null(Pref(run, "wk_1"));
+                Assert.Equal("3", run.Pref("wk_sp"));
+                Assert.Equal("30", run.Pref("iv_gc"));
+                Assert.Null(run.Pref("wk_1"));
                 Assert.Equal(string.Empty, run.Errors);
             }
         }
@@ -222,10 +217,10 @@ namespace CampCats.Tests {
                     + "tap 40.5 30.5\nwait 1\npress UI_ObjectInterface.OnClickButton 0\nwait 15\ndrag 36.5 30.5 36.6 30.4\nwait 1\n"
                     + "tap 40.5 30.5\nwait 1\npress UI_ObjectInterface.OnClickButton 1\nwait 200\ndrag 38.5 30.5 38.6 30.4\nwait 1\n");
                 Assert.Contains(Notice + "액션에 필요한 도구가 부족하다냥. (양동이1개)", Shows(run)[1]);
-                Assert.Equal("12", Pref(run, "iv9"));
-                Assert.Equal("1", Pref(run, "iv32"));
-                Assert.Equal("1", Pref(run, "iv16"));
-                Assert.Equal("1", Pref(run, "iv14"));
+                Assert.Equal("12", run.Pref("iv9"));
+                Assert.Equal("1", run.Pref("iv32"));
+                Assert.Equal("1", run.Pref("iv16"));
+                Assert.Equal("1", run.Pref("iv14"));
                 Assert.Equal(string.Empty, run.Errors);
             }
         }
@@ -244,7 +239,7 @@ namespace CampCats.Tests {
                 Assert.Contains("[billing] catgems_1500: not paid", shows[2]);
                 Assert.Contains(Notice + "인터넷을 연결하고 잠시 뒤에 다시 시도해봐라냥.", shows[3]);
                 Assert.Contains("TopBar/GoldCone: 50\n", shows[3]);
-                Assert.Equal("50", Pref(run, "iv_gc"));
+                Assert.Equal("50", run.Pref("iv_gc"));
                 Assert.Equal(string.Empty, run.Errors);
             }
         }
@@ -254,9 +249,9 @@ namespace CampCats.Tests {
             using (HostRun run = Saves.PastTutorial()) {
                 run.Run("press UIManager.ShowSetting\nwait 1\nset UI_SettingPanel.toggle_Bgm false\nset UI_SettingPanel.toggle_Fx false\n"
                     + "set UI_SettingPanel.toggle_Debug false\nwait 0.5\npress DebugManager.OnClickPine\n");
-                Assert.Equal("0", Pref(run, "bgmOn"));
-                Assert.Equal("0", Pref(run, "fxOn"));
-                Assert.Equal("0", Pref(run, "debug"));
+                Assert.Equal("0", run.Pref("bgmOn"));
+                Assert.Equal("0", run.Pref("fxOn"));
+                Assert.Equal("0", run.Pref("debug"));
                 Assert.Contains("no active DebugManager", run.Errors);
 
                 run.Run("press DebugManager.OnClickPine\npress UIManager.ShowSetting\nwait 1\nset UI_SettingPanel.toggle_Debug true\n"
@@ -264,8 +259,8 @@ namespace CampCats.Tests {
                 Assert.Contains("no active DebugManager", run.Errors);
                 Assert.Contains("TopBar/GoldCone: 130\n", run.Output);
                 Assert.Contains("TopBar/PineCone: 0\n", run.Output);
-                Assert.Equal("0", Pref(run, "bgmOn"));
-                Assert.Equal("1", Pref(run, "debug"));
+                Assert.Equal("0", run.Pref("bgmOn"));
+                Assert.Equal("1", run.Pref("debug"));
             }
         }
 
@@ -281,8 +276,8 @@ namespace CampCats.Tests {
                 Assert.Contains("TopBar/CampLevel: Lv 2\n", shown);
                 Assert.Contains("WorkerLevelUp/Frame/Title: 사장 레벨 업!", shown);
                 Assert.Contains("WorkerSlot0/Energy: 28/28", shown);
-                Assert.Null(Pref(run, "camp_name"));
-                Assert.Null(Pref(run, "wk_0"));
+                Assert.Null(run.Pref("camp_name"));
+                Assert.Null(run.Pref("wk_0"));
                 Assert.Equal(string.Empty, run.Errors);
             }
         }

@@ -16,33 +16,8 @@ namespace CampCats.Tests {
         private const string Busy = "tap 29 43.5\nwait 0.5\npress UI_ObjectInterface.OnClickButton 1\nwait 0.5\npress UI_CraftingPanel.OnClickCraft\nwait 1\n";
         private const string TwoMore = "wk_ct\t3\nwk_1\t브룩,1,0,7,6,5,5,7,14\nwkl_1\t1\nwk_2\t프랭크,1,0,5,7,6,6,5,10\nwkl_2\t2";
 
-        /// <summary>The saved game past the tutorial, with "key\tvalue" lines put in place of its own (an empty
-        /// value drops the key).</summary>
-        private static HostRun Save(string changes = "") {
-            HostRun run = Saves.PastTutorial();
-            Dictionary<string, string> prefs = new Dictionary<string, string>();
-            foreach (string line in File.ReadAllLines(run.Prefs).Concat(changes.Split('\n'))) {
-                string[] kv = line.Split('\t');
-                if (kv.Length == 2) {
-                    prefs[kv[0]] = kv[1];
-                }
-            }
-            File.WriteAllLines(run.Prefs, prefs.Where(p => p.Value.Length > 0).Select(p => p.Key + "\t" + p.Value));
-            return run;
-        }
-
-        private static string Pref(HostRun run, string key) {
-            foreach (string line in run.PrefsText.Split('\n')) {
-                string[] kv = line.TrimEnd('\r').Split('\t');
-                if (kv.Length == 2 && kv[0].Trim('\uFEFF') == key) {
-                    return kv[1];
-                }
-            }
-            return null;
-        }
-
         private static int Count(HostRun run, string itemIds) {
-            return itemIds.Split(',').Sum(id => int.Parse(Pref(run, "iv" + id) ?? "0"));
+            return itemIds.Split(',').Sum(id => int.Parse(run.Pref("iv" + id) ?? "0"));
         }
 
         /// <summary>What each `show` printed, in order.</summary>
@@ -56,7 +31,7 @@ namespace CampCats.Tests {
         [InlineData("tap 22 38", "tap 22 39")]
         [InlineData("tap 20.5 28.5", "tap 21.5 31.5")]
         public void TheWorkerWalksToTheTappedCellOrBesideTheObstacle(string move, string tapWorker) {
-            using (HostRun run = Save()) {
+            using (HostRun run = Saves.PastTutorial()) {
                 run.Run(move + "\nwait 4\n" + tapWorker + "\nwait 0.5\nshow\n");
                 Assert.Contains("CameraSpace/Worker(Clone)/Frame/Name: 사장", run.Output);
                 Assert.Equal(string.Empty, run.Errors);
@@ -65,10 +40,10 @@ namespace CampCats.Tests {
 
         [Fact]
         public void AMoveIsRefusedWhileTheWorkerIsBusy() {
-            using (HostRun run = Save()) {
+            using (HostRun run = Saves.PastTutorial()) {
                 run.Run("press UIManager.OnClickCollect\n" + Tree + "wait 4\npress UIManager.OnClickCollect\ntap 22 38\nwait 12\n");
-                Assert.Equal("0", Pref(run, "wo16,42"));
-                Assert.Equal("사장,1,22,10,10,10,10,10,4", Pref(run, "wk_0"));
+                Assert.Equal("0", run.Pref("wo16,42"));
+                Assert.Equal("사장,1,22,10,10,10,10,10,4", run.Pref("wk_0"));
             }
         }
 
@@ -77,7 +52,7 @@ namespace CampCats.Tests {
         // selected worker's slot; expanding shows all three again.
         [Fact]
         public void TapOrSlotSelectsAWorkerAndTheBarCollapses() {
-            using (HostRun run = Save(TwoMore)) {
+            using (HostRun run = Saves.PastTutorial(TwoMore)) {
                 run.Run("tap 22 38\nwait 3\ntap 29 42.5\nwait 1\nshow\ntap 29 42.5\nwait 0.5\nshow\npress UI_WorkerInfo.DestroySelf\n"
                     + "press UI_WorkerSlot#2.OnPointerClick\nwait 1\nshow\npress UI_WorkerSlot#2.OnPointerClick\nwait 0.5\nshow\npress UI_WorkerInfo.DestroySelf\n"
                     + "press UIManager.OnClickWorkerExpandButton\nwait 1\nshow\npress UIManager.OnClickWorkerExpandButton\nwait 1\nshow\n");
@@ -105,12 +80,12 @@ namespace CampCats.Tests {
         [InlineData(20.5, 33.5, "wo20,33", 5, "0", 4)]
         [InlineData(34.5, 31.5, "wo34,31", 5, "33", 1)]
         public void CollectingTakesTheObjectSpendsEnergyAndDropsItems(float x, float y, string key, int energy, string items, int minGain) {
-            using (HostRun run = Save()) {
+            using (HostRun run = Saves.PastTutorial()) {
                 int before = Count(run, items);
                 string tap = FormattableString.Invariant($"tap {x} {y}\n");
                 run.Run("press UIManager.OnClickCollect\n" + tap + "wait 16\n" + tap + "wait 0.5\nshow\n");
-                Assert.Equal("0", Pref(run, key));
-                Assert.EndsWith("," + energy, Pref(run, "wk_0"));
+                Assert.Equal("0", run.Pref(key));
+                Assert.EndsWith("," + energy, run.Pref("wk_0"));
                 Assert.Contains("WorkerSlot0/Energy: " + energy + "/20", run.Output);
                 Assert.True(Count(run, items) - before >= minGain, "items " + items + ": " + before + " -> " + Count(run, items));
                 Assert.Equal(string.Empty, run.Errors);
@@ -125,10 +100,10 @@ namespace CampCats.Tests {
         [InlineData("", Busy + Collect, "선택된 근로자는 지금 바쁘다냥.")]
         [InlineData(TwoMore, Collect + Tree + "press UI_WorkerSlot#1.OnPointerClick\nwait 0.5\n", "이미 다른 근로자에 예약되어 있다냥.")]
         public void ACollectIsRefusedWithItsNotice(string prefs, string before, string notice) {
-            using (HostRun run = Save(prefs)) {
+            using (HostRun run = Saves.PastTutorial(prefs)) {
                 run.Run(before + Tree + "wait 0.5\nshow\n");
                 Assert.Contains("ScreenCanvas/HUD/Notice: " + notice + "\n", Shows(run)[0]);
-                Assert.Equal("8", Pref(run, "wo16,42"));
+                Assert.Equal("8", run.Pref("wo16,42"));
             }
         }
 
@@ -136,7 +111,7 @@ namespace CampCats.Tests {
         // the rest move up.
         [Fact]
         public void TapsQueueUpToFiveNumberedTargetsAndATapAgainDropsOne() {
-            using (HostRun run = Save()) {
+            using (HostRun run = Saves.PastTutorial()) {
                 run.Run("press UIManager.OnClickCollect\n" + Tree + "tap 12.5 38.5\ntap 34.5 50.5\ntap 47.5 44.5\ntap 13.5 32.5\ntap 21.5 42.5\nshow\n"
                     + "tap 12.5 38.5\nshow\n");
                 string[] shows = Shows(run);
@@ -152,10 +127,10 @@ namespace CampCats.Tests {
         // Catch: a tap on the felled tree's twenty logs takes them all, once; quest 0 (five logs) hears of them.
         [Fact]
         public void ATapCatchesTheDropsOnceAndTheQuestCounts() {
-            using (HostRun run = Save("quest0\t0,0")) {
+            using (HostRun run = Saves.PastTutorial("quest0\t0,0")) {
                 run.Run("press UIManager.OnClickCollect\n" + Tree + "wait 16\n" + Tree + "wait 0.5\n" + Tree + "wait 0.5\n");
-                Assert.Equal("35", Pref(run, "iv0"));
-                Assert.Equal("0,5", Pref(run, "quest0"));
+                Assert.Equal("35", run.Pref("iv0"));
+                Assert.Equal("0,5", run.Pref("quest0"));
                 Assert.Equal(string.Empty, run.Errors);
             }
         }
@@ -164,17 +139,17 @@ namespace CampCats.Tests {
         // restart the new rock stands there and can be collected.
         [Fact]
         public void RegrownNatureIsSavedAndBackAfterARestart() {
-            using (HostRun run = Save()) {
+            using (HostRun run = Saves.PastTutorial()) {
                 string[] old = run.PrefsText.Split('\n').Where(l => l.StartsWith("wo")).Select(l => l.Split('\t')[0]).ToArray();
                 run.Run("press DebugManager.OnClickSpeed\nwait 70\n");
-                Assert.Equal("3", Pref(run, "rg_weed"));
-                Assert.Equal("1", Pref(run, "rg_rock"));
-                Assert.Equal("1", Pref(run, "rg_tree"));
+                Assert.Equal("3", run.Pref("rg_weed"));
+                Assert.Equal("1", run.Pref("rg_rock"));
+                Assert.Equal("1", run.Pref("rg_tree"));
                 string rock = run.PrefsText.Split('\n').Select(l => l.TrimEnd('\r').Split('\t'))
                     .First(kv => kv[0].StartsWith("wo") && !old.Contains(kv[0]) && (kv[1] == "6" || kv[1] == "7"))[0];
                 string[] xy = rock.Substring(2).Split(',');
                 run.Run("press UIManager.OnClickCollect\ntap " + xy[0] + ".5 " + xy[1] + ".5\nwait 20\n");
-                Assert.Equal("0", Pref(run, rock));
+                Assert.Equal("0", run.Pref(rock));
                 Assert.Equal(string.Empty, run.Errors);
             }
         }
@@ -184,44 +159,44 @@ namespace CampCats.Tests {
         [InlineData("", 0, "사장,1,20,10,10,10,10,10,9", "iv20", "8")]
         [InlineData("iv68\t1", 1, "사장,1,20,10,10,10,10,11,8", "iv68", "0")]
         public void EatingAFoodGivesEnergyAndItsStat(string prefs, int slot, string worker, string item, string left) {
-            using (HostRun run = Save(prefs)) {
+            using (HostRun run = Saves.PastTutorial(prefs)) {
                 run.Run("press UI_WorkerSlot.OnPointerClick\nwait 0.5\nshow\npress UI_WorkerInfo.OnClickEat\nwait 0.5\nshow\npress UI_ItemSlot#" + slot + ".OnClickSlot\nwait 1\n");
                 Assert.Contains("CameraSpace/Worker(Clone)/Frame/Title: 주인", Shows(run)[0]);
                 Assert.Contains("CameraSpace/ItemSelect(Clone)/Frame/Title: 음식", Shows(run)[1]);
-                Assert.Equal(worker, Pref(run, "wk_0"));
-                Assert.Equal(left, Pref(run, item));
+                Assert.Equal(worker, run.Pref("wk_0"));
+                Assert.Equal(left, run.Pref(item));
             }
         }
 
         [Fact]
         public void EatingIsRefusedWhileTheWorkerIsBusy() {
-            using (HostRun run = Save()) {
+            using (HostRun run = Saves.PastTutorial()) {
                 run.Run(Busy + "press UI_WorkerSlot.OnPointerClick\nwait 0.5\npress UI_WorkerInfo.OnClickEat\nwait 0.5\npress UI_ItemSlot#0.OnClickSlot\nwait 0.5\nshow\n");
                 Assert.Contains("ScreenCanvas/HUD/Notice: 선택된 근로자는 지금 바쁘다냥.", run.Output);
-                Assert.Equal("9", Pref(run, "iv20"));
+                Assert.Equal("9", run.Pref("iv20"));
             }
         }
 
         // Fire 브룩 (index 1): 프랭크 moves up to index 1 in the save, and works as index 1, on his own energy.
         [Fact]
         public void FiringShiftsTheLaterWorkersWhoStillWork() {
-            using (HostRun run = Save(TwoMore)) {
+            using (HostRun run = Saves.PastTutorial(TwoMore)) {
                 run.Run("press UI_WorkerSlot#1.OnPointerClick\nwait 1\npress UI_WorkerSlot#1.OnPointerClick\nwait 0.5\npress UI_WorkerInfo.OnClickFire\nwait 0.5\nshow\n"
                     + "press UI_AreYouSurePanel.OnClickYes\nwait 1\nshow\npress UI_WorkerSlot#1.OnPointerClick\nwait 1\npress UIManager.OnClickCollect\n" + Tree + "wait 25\n");
                 string[] shows = Shows(run);
                 Assert.Contains("YesNo(Clone)/Frame/Text: 정말 집에\\n돌려 보낼꺼냥?", shows[0]);
                 Assert.Contains("WorkerSlot1/Energy: 10/10", shows[1]);
                 Assert.DoesNotContain("WorkerSlot2/Energy", shows[1]);
-                Assert.Equal("2", Pref(run, "wk_ct"));
-                Assert.Equal("0", Pref(run, "wo16,42"));
-                Assert.Equal("프랭크,1,2,5,7,6,6,5,8", Pref(run, "wk_1"));
+                Assert.Equal("2", run.Pref("wk_ct"));
+                Assert.Equal("0", run.Pref("wo16,42"));
+                Assert.Equal("프랭크,1,2,5,7,6,6,5,8", run.Pref("wk_1"));
                 Assert.Equal(string.Empty, run.Errors);
             }
         }
 
         [Fact]
         public void EnergyComesBackOnePointAMinute() {
-            using (HostRun run = Save()) {
+            using (HostRun run = Saves.PastTutorial()) {
                 run.Run("wait 59\nshow\nwait 2\nshow\n");
                 Assert.Contains("WorkerSlot0/Energy: 6/20", Shows(run)[0]);
                 Assert.Contains("WorkerSlot0/Energy: 7/20", Shows(run)[1]);
@@ -232,19 +207,19 @@ namespace CampCats.Tests {
         // energy, and the level-up panel, which the background closes only two seconds after it opened.
         [Fact]
         public void WorkExpLevelsTheWorkerUpAndShowsThePanel() {
-            using (HostRun run = Save("wk_0\t사장,1,29,10,10,10,10,10,6")) {
+            using (HostRun run = Saves.PastTutorial("wk_0\t사장,1,29,10,10,10,10,10,6")) {
                 run.Run("press UIManager.OnClickCollect\ntap 13.5 32.5\nwait 5.5\npress UI_WorkerLevelUp.OnClickBg\nwait 0.5\nshow\nwait 2.5\npress UI_WorkerLevelUp.OnClickBg\nwait 1\nshow\n");
                 string[] shows = Shows(run);
                 Assert.Contains("ScreenCanvas/WorkerLevelUp/Frame/Title: 사장 레벨 업!", shows[0]);
                 Assert.Contains("WorkerSlot0/Energy: 28/28", shows[0]);
                 Assert.DoesNotContain("레벨 업!", shows[1]);
-                Assert.Equal("사장,2,0,14,12,12,12,12,28", Pref(run, "wk_0"));
+                Assert.Equal("사장,2,0,14,12,12,12,12,28", run.Pref("wk_0"));
             }
         }
 
         [Fact]
         public void TheWorkerLevelStopsAtTen() {
-            using (HostRun run = Save("wk_0\t사장,10,0,46,28,28,28,28,92")) {
+            using (HostRun run = Saves.PastTutorial("wk_0\t사장,10,0,46,28,28,28,28,92")) {
                 run.Run("press DebugManager.OnClickWorkerLevelUp\nwait 0.5\nshow\n");
                 Assert.DoesNotContain("레벨 업!", run.Output);
                 Assert.Contains("WorkerSlot0/Energy: 92/92", run.Output);
@@ -255,7 +230,7 @@ namespace CampCats.Tests {
         // Center's interface (which locks the camera), whose craft button opens the workshop.
         [Fact]
         public void TheCameraPansZoomsAndGoesHome() {
-            using (HostRun run = Save()) {
+            using (HostRun run = Saves.PastTutorial()) {
                 run.Run("drag 20 38 60 38\ndrag 20 20 60 60\npinch 29 38 4 1\nwait 0.2\npinch 29 38 1 4\nwait 0.2\npress UIManager.OnClickHome\nwait 1.5\n"
                     + "drag 29 38 25 36\npress UI_ObjectInterface.OnClickButton 1\nwait 0.5\nshow\n");
                 Assert.Contains("panel: WorkShop(Clone)", run.Output);
