@@ -199,10 +199,6 @@ namespace UnityEngine {
                 points[i] = positions[i];
             }
         }
-
-        public Vector3 GetPosition(int index) {
-            return points[index];
-        }
     }
 
     /// <summary>Keeps the state last played on each layer and the layer weights.</summary>

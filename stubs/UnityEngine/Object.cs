@@ -228,15 +228,6 @@ namespace UnityEngine {
             }
             return list.ToArray();
         }
-
-        public static GameObject Find(string name) {
-            foreach (Object o in Engine.FindAll(typeof(GameObject))) {
-                if (o.name == name) {
-                    return (GameObject)o;
-                }
-            }
-            return null;
-        }
     }
 
     public class Component : Object {

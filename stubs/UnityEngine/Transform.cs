@@ -4,11 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-    public enum Space {
-        World,
-        Self
-    }
-
     public class Transform : Component, IEnumerable {
         internal Transform parentInternal;
         internal readonly List<Transform> childList = new List<Transform>();
@@ -71,22 +66,18 @@ namespace UnityEngine {
             return new Vector3(s.x == 0 ? 0 : p.x / s.x, s.y == 0 ? 0 : p.y / s.y, s.z == 0 ? 0 : p.z / s.z);
         }
 
-        public void Translate(Vector3 translation, Space relativeTo = Space.Self) {
-            position += relativeTo == Space.Self ? rotation * translation : translation;
+        /// <summary>Moves along the transform's own axes.</summary>
+        public void Translate(Vector3 translation) {
+            position += rotation * translation;
         }
 
         public void Translate(float x, float y, float z) {
             Translate(new Vector3(x, y, z));
         }
 
-        public void Rotate(Vector3 eulers, Space relativeTo = Space.Self) {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self) {
-                localRot = localRot * q;
-            }
-            else {
-                rotation = q * rotation;
-            }
+        /// <summary>Turns about the transform's own axes.</summary>
+        public void Rotate(Vector3 eulers) {
+            localRot = localRot * Quaternion.Euler(eulers);
         }
 
         public Transform parent {

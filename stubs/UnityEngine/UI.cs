@@ -168,7 +168,6 @@ namespace UnityEngine.UI {
     }
 
     public class CanvasGroup : Behaviour {
-        public float alpha = 1f;
         public bool interactable = true;
     }
 }
