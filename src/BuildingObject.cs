@@ -167,6 +167,7 @@ public class BuildingObject : WorldObject
             Place(fm);
         // Registered again in both branches, undoing the deregistration done in Reinstall.
         BuildingManager.instance.RegisterBuilding(buildingType, this);
+        PlayerData.ResetReputation();
         UIManager.instance.currentReinstallTarget = null;
         UIManager.instance.SetNormalMode();
     }
@@ -236,6 +237,7 @@ public class BuildingObject : WorldObject
         DeregisterToWorld();
         BuildingManager.instance.DeregisterBuilding(buildingType, this);
         BuildingManager.instance.BuildCountDown(buildingType);
+        PlayerData.ResetReputation();
         StartCoroutine(DestroyAnimation());
     }
     #endregion

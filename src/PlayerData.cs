@@ -332,8 +332,8 @@ public static class PlayerData
         {
             int count;
 
-            // Scans item ids 0 to 99, one key per id. Ids of 100 or more would never be loaded.
-            for (int i = 0; i < itemIdMax; i++)
+            // Scans every item id, one key per id.
+            for (int i = 0; i < TextManager.itemName.Length; i++)
             {
                 count = PlayerPrefs.GetInt("iv" + i, 0);
                 if (count > 0) AddItem(new Item(i, count));

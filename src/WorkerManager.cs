@@ -111,6 +111,7 @@ public class WorkerManager : MonoBehaviour
         UIManager.instance.ActiveNewWorkerUI(worker);
 
         if(needSave) PlayerData.RecruitSave(worker);
+        PlayerData.ResetReputation();
         QuestManager.instance.OnRecruit(WorkerCount);
     }
 
@@ -173,6 +174,7 @@ public class WorkerManager : MonoBehaviour
             UIManager.instance.OnClickWorker(0);
             UIManager.instance.RefreshAllWorkerUI();
             PlayerData.FireSave(index);
+            PlayerData.ResetReputation();
         }
     }
 
@@ -428,6 +430,9 @@ public class WorkerManager : MonoBehaviour
         float distanceX = B_CampFire.uniqueInstance.transform.position.x - worker.transform.position.x;
         AnimationDirection swingDirection = distanceX > 0 ? AnimationDirection.Right : AnimationDirection.Left;
         Vector3 interactionPosition = B_CampFire.uniqueInstance.GetInteractionPosition(distanceX > 0);
+
+        //땔감소모
+        PlayerData.ConsumeItem(new Item(0, 1));
 
         //이동
         yield return worker.StartCoroutine(worker.MoveTo(interactionPosition, MoveType.Run));

@@ -177,8 +177,8 @@ namespace CampCats.Tests {
         }
 
         // Reinstall: the tent is lifted and dragged to (34,37.5); cancelling puts it back where it was (a tap there
-        // opens it again). Moved again and confirmed, it is saved at its new place (cells 33-35). Once guests have
-        // moved in, reinstalling is refused with notice 3.
+        // opens it again). Moved again and confirmed, it is saved at its new place (cells 33-35); either way the tent
+        // counts in the reputation again. Once guests have moved in, reinstalling is refused with notice 3.
         [Fact]
         public void ATentIsReinstalledOrPutBack() {
             using (HostRun run = Saves.PastTutorial()) {
@@ -187,6 +187,8 @@ namespace CampCats.Tests {
                     + "wait 30\ntap 34 37.5\nwait 1.5\npress UI_ObjectInterface.OnClickButton 0\nwait 0.3\nshow\n");
                 string[] shows = Shows(run);
                 Assert.Contains("ObjectInterface/Level: Lv 1\n", shows[0]);
+                Assert.Contains("TopBar/Reputation: 150\n", shows[0]);
+                Assert.Contains("TopBar/Reputation: 150\n", shows[1]);
                 Assert.Equal("1,33,36,0,0", run.Pref("bd_tt0"));
                 Assert.Equal("1", run.Pref("bdc_tt"));
                 Assert.Contains("ScreenCanvas/HUD/Notice: 손님이 없는 건물만 옮길 수 있다냥.", shows[1]);
@@ -194,9 +196,9 @@ namespace CampCats.Tests {
             }
         }
 
-        // Demolish asks first: "no" keeps the building, "yes" takes it off the map, the save and the count, and it
-        // stays gone on restart (the reputation falls back to the CEO's 100 plus what is left). A statue and the
-        // spa are demolished as the tent is; the spa must not come back.
+        // Demolish asks first: "no" keeps the building, "yes" takes it off the map, the save, the count and at once
+        // the reputation (which falls back to the CEO's 100 plus what is left), and it stays gone on restart. A
+        // statue and the spa are demolished as the tent is; the spa must not come back.
         [Theory]
         [InlineData("", "29 37.5", 1, "bdc_tt", "100")]
         [InlineData("bddc_st0\t1,45,23,0\nbddcc_st\t1", "46 24", 1, "bddcc_st", "150")]
@@ -204,8 +206,9 @@ namespace CampCats.Tests {
         public void DemolishAsksAndTheBuildingStaysGone(string saved, string spot, int button, string countKey, string reputation) {
             string tap = "tap " + spot + "\nwait 1.5\npress UI_ObjectInterface.OnClickButton " + button + "\nwait 0.3\n";
             using (HostRun run = Saves.PastTutorial(saved)) {
-                run.Run(tap + "show\npress UI_AreYouSurePanel.OnClickNo\nwait 0.5\n" + tap + Yes);
+                run.Run(tap + "show\npress UI_AreYouSurePanel.OnClickNo\nwait 0.5\n" + tap + Yes + "show\n");
                 Assert.Contains("CameraSpaceOverlay/YesNo(Clone)/Frame/Text: 정말 철거 할꺼냥?", Shows(run)[0]);
+                Assert.Contains("TopBar/Reputation: " + reputation + "\n", Shows(run)[1]);
                 Assert.Equal("0", run.Pref(countKey));
                 Assert.Equal(string.Empty, run.Errors);
 
@@ -265,17 +268,18 @@ namespace CampCats.Tests {
             }
         }
 
-        // Campfire: the CEO walks over and adds fuel, which needs a log; the fire buffs the workers (the CEO's
+        // Campfire: the CEO walks over and adds fuel, which takes a log; the fire buffs the workers (the CEO's
         // energy cap goes from 20 to 22) for 60 s. Without a log the order is refused with notice 2.
         [Theory]
-        [InlineData("", "Energy: 5/22\n")]
-        [InlineData("iv0\t0", "Notice: 액션에 필요한 재료가 부족하다냥. (통나무1개)")]
-        public void CampfireFuelBuffsTheWorkersForAMinute(string saved, string lit) {
+        [InlineData("", "Energy: 5/22\n", "14")]
+        [InlineData("iv0\t0", "Notice: 액션에 필요한 재료가 부족하다냥. (통나무1개)", "0")]
+        public void CampfireFuelBuffsTheWorkersForAMinute(string saved, string lit, string logs) {
             using (HostRun run = Saves.PastTutorial(saved)) {
                 run.Run("tap 29 33\nwait 1.5\npress UI_ObjectInterface.OnClickButton 0\nwait 0.3\nshow\nwait 10\nshow\nwait 70\nshow\n");
                 string[] shows = Shows(run);
                 Assert.Contains(lit, shows[0] + shows[1]);
                 Assert.Matches("WorkerSlot0/Energy: [0-9]+/20\n", shows[2]);
+                Assert.Equal(logs, run.Pref("iv0"));
                 Assert.Equal(string.Empty, run.Errors);
             }
         }

@@ -103,10 +103,11 @@ namespace CampCats.Tests {
 
         [Fact]
         public void InventoryShowsEachItemsCountAndASlotItsExplanation() {
-            using (HostRun run = Saves.PastTutorial()) {
+            using (HostRun run = Saves.PastTutorial("iv100\t2")) {
                 run.Run("press UIManager.ShowInventory\nwait 1\npress UI_ItemSlot#6.OnClickSlot\nwait 1\nshow\n");
                 string shown = Shows(run)[1];
-                foreach (string count in new[] { "15", "14", "10", "9" }) {
+                // Two saved 블루베리 케익 (item 100) are loaded too.
+                foreach (string count in new[] { "15", "14", "10", "9", "2" }) {
                     Assert.Contains("Inventory(Clone)/Frame/Content/ItemSlot(Clone)/Count: " + count + "\n", shown);
                 }
                 Assert.Contains("CameraSpace/ExplainBubble/Explain: 생 라면\\n에너지 3 회복", shown);
@@ -130,6 +131,7 @@ namespace CampCats.Tests {
                 Assert.Contains("Recruit(Clone)/Frame/RemainTime: 가격 초기화 까지 04:5", shows[2]);
                 Assert.Contains("Recruit(Clone)/Frame/Explain: 고용 완료!", shows[3]);
                 Assert.Contains("Recruit(Clone)/Frame/Remain: 남은 자리 (2/2)", shows[3]);
+                Assert.Contains("TopBar/Reputation: 210\n", shows[3]);
                 Assert.Contains("WorkerSlots/WorkerSlot1/Energy: 10/10", shows[3]);
                 Assert.Contains("TopBar/PineCone: 0\n", shows[3]);
                 // The recruit achievement follows the worker count.

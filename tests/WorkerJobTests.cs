@@ -177,7 +177,8 @@ namespace CampCats.Tests {
             }
         }
 
-        // Fire 브룩 (index 1): 프랭크 moves up to index 1 in the save, and works as index 1, on his own energy.
+        // Fire 브룩 (index 1): 프랭크 moves up to index 1 in the save, and works as index 1, on his own energy; the
+        // reputation loses 브룩's 50 at once.
         [Fact]
         public void FiringShiftsTheLaterWorkersWhoStillWork() {
             using (HostRun run = Saves.PastTutorial(TwoMore)) {
@@ -187,6 +188,7 @@ namespace CampCats.Tests {
                 Assert.Contains("YesNo(Clone)/Frame/Text: 정말 집에\\n돌려 보낼꺼냥?", shows[0]);
                 Assert.Contains("WorkerSlot1/Energy: 10/10", shows[1]);
                 Assert.DoesNotContain("WorkerSlot2/Energy", shows[1]);
+                Assert.Contains("TopBar/Reputation: 210\n", shows[1]);
                 Assert.Equal("2", run.Pref("wk_ct"));
                 Assert.Equal("0", run.Pref("wo16,42"));
                 Assert.Equal("프랭크,1,2,5,7,6,6,5,8", run.Pref("wk_1"));
