@@ -111,10 +111,8 @@ namespace CampHost {
             guideCanvas.AddComponent<Canvas>();
             Button ok = Add<Button>("OkButton", guideCanvas.transform);
             ok.transform.localPosition = new Vector3(-1, 0, 0);
-            Wire(ok.onClick, guide, "OnClickButton", "true");
             Button cancel = Add<Button>("CancelButton", guideCanvas.transform);
             cancel.transform.localPosition = new Vector3(1, 0, 0);
-            Wire(cancel.onClick, guide, "OnClickButton", "false");
             Add<BuildingGuideDragHandler>("DragArea", guide.transform).gameObject.AddComponent<BoxCollider2D>();
 
             for (int i = 0; i < 5; i++) {

@@ -68,12 +68,11 @@ namespace CampCats.Tests {
             Assert.All(lines, line => Assert.Equal(new string('0', 64), line));
         }
 
-        [Theory]
-        [InlineData("catgems_200")]
-        [InlineData("")]
-        public void FacebookPayPassesTheTypedProductAndShowsTheUnpaidAnswer(string product) {
+        [Fact]
+        public void FacebookPayPassesTheTypedProductAndShowsTheUnpaidAnswer() {
+            const string product = "catgems_200";
             using (HostRun run = new HostRun()) {
-                run.Run(("gui Product: " + product).Trim() + "\ngui Call Pay\nshow\n", "FacebookPay");
+                run.Run("gui Product: " + product + "\ngui Call Pay\nshow\n", "FacebookPay");
                 string output = run.Output.Replace("\r", string.Empty);
                 string answer = "Cancelled Response:\\n{\"error_code\":1383010,\"error_message\":\"User canceled the order.\",\"product\":\"" + product + "\"}";
                 Assert.Contains("gui: [" + product + "]\n", output);

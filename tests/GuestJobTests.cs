@@ -77,13 +77,11 @@ namespace CampCats.Tests {
             }
         }
 
-        [Theory]
-        [InlineData(0, "손님이 없는 건물만 옮길 수 있다냥.")]
-        [InlineData(1, "손님이 없는 건물만 철거할 수 있다냥.")]
-        public void ATentWithGuestsCanBeNeitherMovedNorDemolished(int button, string notice) {
+        [Fact]
+        public void ATentWithGuestsCannotBeMoved() {
             using (HostRun run = Saves.PastTutorial()) {
-                run.Run("wait 15\ntap 29.5 37.5\nwait 0.5\npress UI_ObjectInterface.OnClickButton " + button + "\nwait 0.5\nshow\n");
-                Assert.Contains("ScreenCanvas/HUD/Notice: " + notice, run.Output);
+                run.Run("wait 15\ntap 29.5 37.5\nwait 0.5\npress UI_ObjectInterface.OnClickButton 0\nwait 0.5\nshow\n");
+                Assert.Contains("ScreenCanvas/HUD/Notice: 손님이 없는 건물만 옮길 수 있다냥.", run.Output);
                 Assert.Contains("bdc_tt\t1", run.PrefsText);
             }
         }

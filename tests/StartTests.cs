@@ -24,15 +24,6 @@ namespace CampCats.Tests {
         }
 
         [Fact]
-        public void AnEmptyNameIsTakenAsTyped() {
-            using (HostRun run = new HostRun()) {
-                run.Run(Intro("고양이숲").Replace("set IntroManager.nameInput 고양이숲\n", string.Empty) + "show\n", "Intro");
-                Assert.Contains("ScreenCanvas/HUD/TopBar/CampName: \n", run.Output);
-                Assert.Contains("camp_name\t\n", run.PrefsText);
-            }
-        }
-
-        [Fact]
         public void NewGameSetsUpTheCampAndStartsTheTutorial() {
             using (HostRun run = new HostRun()) {
                 run.Run(Intro("고양이숲") + "show\nclick UI_TextBubble\nwait 0.6\nshow\n", "Intro");

@@ -1,6 +1,6 @@
 // Stand-in for the Facebook SDK for Unity (Facebook.Unity): FB.Canvas.Pay is a billing service that can't be
-// had here, so it answers unpaid (cancelled); only a test's own call may make it answer paid. MenuBase stands
-// in for the SDK example's base class of src/Facebook/Unity/Example/Pay.cs, drawing with GUILayout.
+// had here, so it always answers unpaid (cancelled). MenuBase stands in for the SDK example's base class of
+// src/Facebook/Unity/Example/Pay.cs, drawing with GUILayout.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -24,13 +24,8 @@ namespace Facebook.Unity {
 
     public static class FB {
         public static class Canvas {
-            /// <summary>Set only by a test's own call: the next payments answer paid.</summary>
-            internal static bool answerPaidForTests;
-
             public static void Pay(string product, string action = "purchaseitem", int quantity = 1, int? quantityMin = null, int? quantityMax = null, string requestId = null, string pricepointId = null, string testCurrency = null, FacebookDelegate<IPayResult> callback = null) {
-                PayResult result = answerPaidForTests
-                    ? new PayResult { RawResult = "{\"status\":\"completed\",\"product\":\"" + product + "\",\"quantity\":" + quantity + "}" }
-                    : new PayResult { Cancelled = true, RawResult = "{\"error_code\":1383010,\"error_message\":\"User canceled the order.\",\"product\":\"" + product + "\"}" };
+                PayResult result = new PayResult { Cancelled = true, RawResult = "{\"error_code\":1383010,\"error_message\":\"User canceled the order.\",\"product\":\"" + product + "\"}" };
                 if (callback != null) {
                     callback(result);
                 }

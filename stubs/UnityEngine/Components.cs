@@ -89,10 +89,6 @@ namespace UnityEngine {
         public Collider2D collider { get; internal set; }
         public Vector2 point { get; internal set; }
 
-        public Transform transform {
-            get { return collider != null ? collider.transform : null; }
-        }
-
         public static implicit operator bool(RaycastHit2D hit) {
             return hit.collider != null;
         }
@@ -165,7 +161,6 @@ namespace UnityEngine {
     }
 
     public class Renderer : Component {
-        public bool enabled = true;
         public int sortingOrder;
         public string sortingLayerName = "Default";
     }

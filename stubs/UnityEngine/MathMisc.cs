@@ -16,7 +16,6 @@ namespace UnityEngine {
 
         public static float Abs(float f) => Math.Abs(f);
         public static int Abs(int value) => Math.Abs(value);
-        public static float Max(float a, float b) => a > b ? a : b;
 
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
         public static float LerpUnclamped(float a, float b, float t) => a + (b - a) * t;
@@ -30,7 +29,6 @@ namespace UnityEngine {
     }
 
     public enum KeyCode {
-        None = 0,
         Escape = 27,
         Space = 32,
         Alpha0 = 48,

@@ -4,7 +4,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine {
     public class Object {
@@ -114,10 +113,6 @@ namespace UnityEngine {
             get { return (Transform)components[0]; }
         }
 
-        public GameObject gameObject {
-            get { return this; }
-        }
-
         public bool activeSelf {
             get { return activeSelfFlag; }
         }
@@ -151,10 +146,6 @@ namespace UnityEngine {
                     Engine.OnActivationChanged(before[i], live);
                 }
             }
-        }
-
-        public bool CompareTag(string tagName) {
-            return tag == tagName;
         }
 
         internal void CollectHierarchy(List<GameObject> into) {
@@ -266,14 +257,6 @@ namespace UnityEngine {
             return gameObjectRef.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type) {
-            return gameObjectRef.GetComponent(type);
-        }
-
-        public T[] GetComponents<T>() {
-            return gameObjectRef.GetComponents<T>();
-        }
-
         public T GetComponentInChildren<T>(bool includeInactive = false) {
             return gameObjectRef.GetComponentInChildren<T>(includeInactive);
         }
@@ -320,24 +303,8 @@ namespace UnityEngine {
             }
         }
 
-        public void StopCoroutine(IEnumerator routine) {
-            Engine.StopCoroutines(this, routine);
-        }
-
         public void StopAllCoroutines() {
             Engine.StopCoroutines(this, null);
-        }
-
-        public void Invoke(string methodName, float time) {
-            MethodInfo m = Engine.FindMethod(GetType(), methodName);
-            if (m != null) {
-                Engine.StartCoroutine(this, InvokeRoutine(m, time));
-            }
-        }
-
-        private IEnumerator InvokeRoutine(MethodInfo m, float time) {
-            yield return new WaitForSeconds(time);
-            m.Invoke(this, null);
         }
     }
 

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's UI components (UnityEngine.UI) and UnityEvent: Text, Image, Button, Toggle,
-// Slider, InputField, ScrollRect and CanvasGroup keep their values; onClick and onValueChanged are events that
-// run their listeners, which are wired as in the inspector (persistent calls) and copied with the prefab.
+// Slider, InputField, ScrollRect and CanvasGroup keep their values; onValueChanged events run their listeners,
+// which are wired as in the inspector (persistent calls) and copied with the prefab.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -51,9 +51,6 @@ namespace UnityEngine {
 
     [Serializable]
     public class UnityEvent : UnityEventBase {
-        public void Invoke() {
-            InvokePersistent(null);
-        }
     }
 
     [Serializable]
