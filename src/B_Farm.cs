@@ -232,8 +232,9 @@ public class B_Farm : BuildingObject
 
     private void ResetCropPosition()
     {
-        // Two plots are added every two levels: levels 0-1 give 4, 2-3 give 6, and 8-9 give 12.
-        activeCropCount = 4 + (level / 2) * 2;
+        // Two plots are added every two levels: level 1 gives 4, 2-3 give 6, and 8-10 give the
+        // twelve plots there are.
+        activeCropCount = Mathf.Min(4 + (level / 2) * 2, crops.Length);
         switch (activeCropCount)
         {
             case 4:
@@ -282,10 +283,10 @@ public class B_Farm : BuildingObject
                 cropPos[5] = new Vector3(-1.5f, 0, 0);
                 cropPos[6] = new Vector3(1.5f, 0, 0);
                 cropPos[7] = new Vector3(4.5f, 0, 0);
-                cropPos[8] = new Vector3(-4.5f, -1.8f, 0);
-                cropPos[9] = new Vector3(-1.5f, -1.8f, 0);
-                cropPos[10] = new Vector3(1.5f, -1.8f, 0);
-                cropPos[11] = new Vector3(4.5f, -1.8f, 0);
+                cropPos[8] = new Vector3(-4.5f, -1.8f, -1.8f);
+                cropPos[9] = new Vector3(-1.5f, -1.8f, -1.8f);
+                cropPos[10] = new Vector3(1.5f, -1.8f, -1.8f);
+                cropPos[11] = new Vector3(4.5f, -1.8f, -1.8f);
                 break;
         }
 

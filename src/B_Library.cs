@@ -73,7 +73,7 @@ public class B_Library : ServiceBuilding
 
         int dailyCost = NumericDB.GetCost_Cafe(level);
         Item levelUpItem = new Item(1, dailyCost / 25);
-        UIManager.instance.ShowBuildingLevelUp().Init(this, null, dailyCost, LevelUp, false);
+        UIManager.instance.ShowBuildingLevelUp().Init(this, levelUpItem, dailyCost, LevelUp, false);
     }
 
     public override string LevelUpExplainText()

@@ -160,6 +160,13 @@ public class BuildingObject : WorldObject
     }
     public void ReinstallConfirm(bool confirm)
     {
+        // As in BuildConfirm, a confirm on a blocked spot keeps the guide up for more dragging.
+        if (confirm && !placable)
+        {
+            SoundManager.instance.PlayUIFx(SoundManager.instance.sfx_Warning);
+            UIManager.instance.Notice((int)NoticeEventType.Block_Collision, string.Empty);
+            return;
+        }
         Destroy(guide.gameObject);
         if (confirm)
             Place(centerPosition);

@@ -53,6 +53,7 @@ public class C_Flower : CollectableBuilding
     }
     public override void CollectCancel()
     {
+        base.CollectCancel();
         EndAnim();
         WorkerManager.instance.CancelAction(allocatedWorker);
     }

@@ -62,6 +62,7 @@ public class C_Tree : CollectableBuilding
     }
     public override void CollectCancel()
     {
+        base.CollectCancel();
         EndAnim();
         WorkerManager.instance.CancelAction(allocatedWorker);
     }

@@ -56,11 +56,12 @@ public class CharacterRenderer:MonoBehaviour
 
     public void Show()
     {
-        transform.localScale = Vector3.one;
+        // Facing right keeps the mirrored x scale that SetDirection gave it.
+        transform.localScale = currentDirection == AnimationDirection.Right ? new Vector3(-1f, 1f, 1f) : Vector3.one;
     }
     public void Hide()
     {
-        // Hiding shrinks the sprite to zero and resets it to idle; Show restores a unit scale.
+        // Hiding shrinks the sprite to zero and resets it to idle; Show restores the facing's scale.
         transform.localScale = Vector3.zero;
         Idle();
     }

@@ -41,13 +41,14 @@ public class CollectableBuilding : BuildingObject, Collectable
     }
     public virtual void CollectSuccess()
     {
+        isNowCollecting = false;
         // The callback is optional; without a reservation success only runs the subclass work.
         if (reservationEndCallback != null)
             reservationEndCallback(this);
     }
     public virtual void CollectCancel()
     {
-
+        isNowCollecting = false;
     }
     #endregion
     #region Getter, Setter

@@ -22,7 +22,7 @@ public class DebugManager : MonoBehaviour
 
     public void OnClickGrid()
     {
-        // Nothing resets showGrid, and each call instantiates a new 64x64 set of gizmos.
+        // Nothing resets showGrid; each call builds the 64x64 gizmos again in place of the old ones.
         showGrid = true;
         LoadDebugGrid();
     }
@@ -81,6 +81,8 @@ public class DebugManager : MonoBehaviour
             char[] charMapLine = currentMapLine[j].ToCharArray();
             for (int k = 0; k < 64; k++)
             {
+                if (gizmoMap[j, k] != null)
+                    Destroy(gizmoMap[j, k].gameObject);
                 gizmoMap[j, k] = Instantiate(prefab_Gizmo, new Vector3(k + 0.5f, j + 0.5f, 0f), Quaternion.identity, gizmoParent).GetComponent<SpriteRenderer>();
                 // Each map character must be 0, 1 or 2 to index nodeColor. Row j maps to world y
                 // and column k maps to x.

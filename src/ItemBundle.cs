@@ -141,8 +141,8 @@ using UnityEngine;
 						if (this.needSave)
 						{
 							// Saved before Remove, so the stored value is the count after this
-							// consumption.
-							PlayerPrefs.SetInt(this.bundleID + this.containItems[i].ID.ToString(), this.containItems[i].Count - item.Count);
+							// consumption; lent items are added back, as in AddItem.
+							PlayerPrefs.SetInt(this.bundleID + this.containItems[i].ID.ToString(), this.containItems[i].Count - item.Count + GetBorrowCount(containItems[i].ID));
 							PlayerPrefs.Save();
 
 						}

@@ -28,12 +28,14 @@ public class N_River : MonoBehaviour
     public Vector3 GetInteractionPosition(Vector3 clickedWorldPosition)
     {
         WorldRule.GetNodeIndex(clickedWorldPosition, out Vector2Int pos);
-        // Moves left across river cells from the tapped node to the first non-river node. With no
-        // land to the left, the index goes negative and the array access throws.
-        while (World.instance.nodeMap[pos.y, pos.x].nodeType == NodeType.River)
+        // Moves left across river cells from the tapped node to the first non-river node, stopping
+        // at the map's left edge.
+        while (pos.x > 0 && World.instance.nodeMap[pos.y, pos.x].nodeType == NodeType.River)
             pos.x--;
-        // Moves one more cell left, so the worker stands two cells from the water.
-        pos.x -= 1;
+        // Moves one more cell left, so the worker stands two cells from the water, unless the
+        // edge is reached.
+        if (pos.x > 0)
+            pos.x -= 1;
         return World.instance.nodeMap[pos.y, pos.x].WorldPosition;
     }
     Vector3 recentClickedPos;

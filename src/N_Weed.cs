@@ -89,6 +89,7 @@ public class N_Weed : NatureObject
 
     public override void CollectCancel()
     {
+        base.CollectCancel();
         this.EndAnim();
         WorkerManager.instance.CancelAction(this.allocatedWorker);
     }

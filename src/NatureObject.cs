@@ -55,7 +55,7 @@ public class NatureObject : WorldObject, Collectable
     }
     public virtual void CollectCancel()
     {
-        
+        this.isNowCollecting = false;
     }
 
     public bool IsAllocated()

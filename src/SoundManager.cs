@@ -61,9 +61,8 @@ public class SoundManager : MonoBehaviour
         // Defaults to on when no saved value exists. Stored as 1/0.
         bgmIsOn = PlayerPrefs.GetInt("bgmOn", 1) == 1;
         fxIsOn = PlayerPrefs.GetInt("fxOn", 1) == 1;
-        // Startup uses full volume (1), but the setter uses 0.65, so the level changes after the
-        // first toggle.
-        bgmPlayer.volume = bgmIsOn ? 1 : 0;
+        // Startup uses the same 0.65 as the setter.
+        bgmPlayer.volume = bgmIsOn ? .65f : 0;
     }
 
     #region OPTION

@@ -82,16 +82,18 @@ public class TestGridGenerator : MonoBehaviour {
 
         if (Input.GetMouseButtonDown(0))
         {
-            // The cast to int maps the click to its cell. A click outside 0–63 indexes outside the
-            // arrays.
+            // The cast to int maps the click to its cell. A click outside 0–63 changes no cell.
             mouseDownPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             x = (int)mouseDownPos.x;
             y = (int)mouseDownPos.y;
             character_Preview.transform.position = new Vector3(x+ 0.5f, y +0.5f, 0);
 
             // Left click cycles forward 0→1→2→0.
-            nodeTypes[y, x] = (NodeType)(((int)nodeTypes[y, x] + 1) % 3);
-            gizmoMap[y, x].color = nodeColor[(int)nodeTypes[y, x]];
+            if (x >= 0 && x < 64 && y >= 0 && y < 64)
+            {
+                nodeTypes[y, x] = (NodeType)(((int)nodeTypes[y, x] + 1) % 3);
+                gizmoMap[y, x].color = nodeColor[(int)nodeTypes[y, x]];
+            }
         }
         if (Input.GetMouseButtonDown(1))
         {
@@ -101,8 +103,11 @@ public class TestGridGenerator : MonoBehaviour {
             character_Preview.transform.position = new Vector3(x + 0.5f, y + 0.5f, 0);
 
             // Adding 2 mod 3 steps backward, the same as −1, without producing a negative index.
-            nodeTypes[y, x] = (NodeType)(((int)nodeTypes[y, x] + 2) % 3);
-            gizmoMap[y, x].color = nodeColor[(int)nodeTypes[y, x]];
+            if (x >= 0 && x < 64 && y >= 0 && y < 64)
+            {
+                nodeTypes[y, x] = (NodeType)(((int)nodeTypes[y, x] + 2) % 3);
+                gizmoMap[y, x].color = nodeColor[(int)nodeTypes[y, x]];
+            }
 
         }
 

@@ -93,7 +93,9 @@ public class TestObjectGenerator : MonoBehaviour
         // the cursor.
         objectPreview.CalcZeroAndCenter(mouseWorldPos);
         objectPreview.SetPosition(objectPreview.CenterPosition);
-        if (Input.GetMouseButtonDown(0))
+        // A click places only when the whole footprint lies inside the 64x64 grid.
+        if (Input.GetMouseButtonDown(0) && objectPreview.ZeroNodeIndex.x >= 0 && objectPreview.ZeroNodeIndex.y >= 0
+            && objectPreview.ZeroNodeIndex.x + objectPreview.ObjectSize.x <= 64 && objectPreview.ZeroNodeIndex.y + objectPreview.ObjectSize.y <= 64)
         {
             var obj = ResourceLoader.instance.ParseToObject(currentSelectedIndex);
 
@@ -211,7 +213,7 @@ public class TestObjectGenerator : MonoBehaviour
             }
         }
         // Overwrites the whole file, and the using block flushes and closes it.
-        using (StreamWriter f = new StreamWriter(Application.dataPath + "/obj.txt"))
+        using (StreamWriter f = new StreamWriter(Application.dataPath + "/Resources/obj.txt"))
         {
             foreach (var value in build)
             {
@@ -236,7 +238,7 @@ public class TestObjectGenerator : MonoBehaviour
             }
         }
 
-        using (StreamWriter f = new StreamWriter(Application.dataPath + "/obj.txt"))
+        using (StreamWriter f = new StreamWriter(Application.dataPath + "/Resources/obj.txt"))
         {
             foreach (var item in lines)
             {

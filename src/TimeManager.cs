@@ -34,7 +34,7 @@ public class TimeManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Pause and Resume set this, but TimeRoutine does not read it, so the clock keeps running.
+    /// Pause and Resume set this; while it is 0 TimeRoutine holds the clock and the phases.
     /// </summary>
     float worldTimeScale = 1;
 
@@ -67,7 +67,7 @@ public class TimeManager : MonoBehaviour
                 yield return new WaitForSeconds(5); 
                 // Steps of 5 land exactly on 240, 315 and 360, so each phase check hits its
                 // boundary.
-                currentTime += 5; 
+                currentTime += 5 * worldTimeScale; 
                 RefreshClock();
                 if (currentTime >= eveningPoint)
                     break;
@@ -79,7 +79,7 @@ public class TimeManager : MonoBehaviour
             while (true)
             {
                 yield return new WaitForSeconds(5); 
-                currentTime += 5; 
+                currentTime += 5 * worldTimeScale; 
                 RefreshClock();
                 if (currentTime >= nightPoint)
                     break;
@@ -91,7 +91,7 @@ public class TimeManager : MonoBehaviour
             while (true)
             {
                 yield return new WaitForSeconds(5); 
-                currentTime += 5;
+                currentTime += 5 * worldTimeScale;
                 RefreshClock();
                 if (currentTime >= timePerDay)
                 {

@@ -631,7 +631,8 @@ public class UIManager : MonoBehaviour
         {
             workerSlot[i].UpdateWorkerInfo(WorkerManager.instance.GetWorkerInfo(i));
 
-            // Collapsed: the new slot is hidden, and only the expand routine will show it later.
+            // Collapsed: only the selected worker's slot stays shown; the expand routine shows the
+            // others later.
             if (isExpanded)
             {
                 workerSlot[i].GetComponent<RectTransform>().anchoredPosition = workerUiFirstPos + workerUiInterval * i;
@@ -640,7 +641,7 @@ public class UIManager : MonoBehaviour
             }
             else
             {
-                workerSlot[i].gameObject.SetActive(false);
+                workerSlot[i].gameObject.SetActive(i == WorkerManager.instance.CurrentSelectedWorkerIndex);
             }
         }
 
@@ -712,7 +713,7 @@ public class UIManager : MonoBehaviour
         if (buffNoticeRoutine != null)
         {
             StopCoroutine(buffNoticeRoutine);
-            txt_BuffNotice.transform.DOKill();
+            txt_BuffNotice.DOKill();
         }
         buffNoticeRoutine = StartCoroutine(BuffNoticeRoutine());
     }

@@ -24,7 +24,7 @@ public class UI_CollectionPanel : UI_SaveMemoryPanel {
     {
         // An unlocked but not yet owned guest shows a random hint, chosen by whether it can visit
         // now.
-        if(PlayerData.currentCollectState[index] == CollectType.Unlock)
+        if(index < PlayerData.currentCollectState.Length && PlayerData.currentCollectState[index] == CollectType.Unlock)
         {
             if (PlayerData.Visitable(index))
             {
@@ -35,7 +35,7 @@ public class UI_CollectionPanel : UI_SaveMemoryPanel {
                 UI_ExplainBubble.instance.Show(slots[index].transform.position, TextManager.guestConditionText[Random.Range(0, TextManager.guestConditionText.Length)]);
             }
         }
-        else if(PlayerData.currentCollectState[index] == CollectType.Own)
+        else if(index < PlayerData.currentCollectState.Length && PlayerData.currentCollectState[index] == CollectType.Own)
         {
             // Owned guests show their type text, indexed by slot, so catTypeText must cover every
             // owned index.

@@ -61,8 +61,9 @@ public class UI_CollectionSlot : MonoBehaviour, IPointerClickHandler
 
     public void OnPointerClick(PointerEventData p)
     {
-        // Locked slots still forward the click to the panel, just with a warning sound.
-        if (PlayerData.currentCollectState[index] != CollectType.Lock)
+        // Locked slots, and those past the saved states that the panel shows as locked, still
+        // forward the click to the panel, just with a warning sound.
+        if (index < PlayerData.currentCollectState.Length && PlayerData.currentCollectState[index] != CollectType.Lock)
         {
             SoundManager.instance.PlayUIFx(SoundManager.instance.sfx_UI_Common);
         }

@@ -39,6 +39,8 @@ public class UI_CraftingPanel : UI_SaveMemoryPanel
             img_Elements[i] = elements[i].GetComponent<Image>();
         }
         OnClickTab(0);
+        // The tab's recipe selection already ran the handler; this call plays no slider sound.
+        playSoundNextSlider = false;
         OnSliderValueChanged();
     }
 

@@ -34,9 +34,8 @@ public class UI_InventoryPanel : UI_SaveMemoryPanel {
             rowAmount++;
         }
 
-        // rowAmount counts only rows added in this call, so a second refresh with no new rows sets
-        // the height to 10.
-        rt_Content.sizeDelta = new Vector3(0,10+110*rowAmount,0);       
+        // The height covers every row of slots, those made by earlier calls too.
+        rt_Content.sizeDelta = new Vector3(0,10+110*(itemSlotList.Count / 8),0);       
 
         int j = 0;
         for (; j < itemList.Count; j++)
@@ -52,6 +51,7 @@ public class UI_InventoryPanel : UI_SaveMemoryPanel {
         {
             itemSlotList[j].icon.gameObject.SetActive(false);
             itemSlotList[j].count.text = string.Empty;
+            itemSlotList[j].SetItemID(null);
         }
     }
 

@@ -30,7 +30,7 @@ public class UI_ItemSlot : MonoBehaviour
         master = master_;
     }
 
-    public void SetItemID(int itemId_) => itemId = itemId_;
+    public void SetItemID(int? itemId_) => itemId = itemId_;
 
     public void OnClickSlot()
     {

@@ -136,6 +136,8 @@ public class UI_TextBubble : MonoBehaviour, IPointerClickHandler
     // Hide Animation
     private void HideAnimation()
     {
+        // Taps are shut off for good once the bubble starts closing, whatever closed it.
+        interactable = false;
         // OnComplete Action<>로 붙이면 Lambda 식과 충돌. 따라서 delegate 형태로 Callback에 넘겨준다
         transform.DOScale(currentScale * 1.1f, 0.1f).OnComplete
         (

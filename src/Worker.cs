@@ -66,7 +66,7 @@ public class Worker : CharacterObject
             UIManager.instance.ShowWorkerLevelUp(this);
             UIManager.instance.RefreshWorkerUI(index, this);
             PlayerData.SaveWorker(this);
-            // Every successful level-up resets the player's reputation.
+            // Every successful level-up recounts the player's reputation with the new level.
             PlayerData.ResetReputation();
         }
     }

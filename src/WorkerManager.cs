@@ -158,6 +158,8 @@ public class WorkerManager : MonoBehaviour
                 reservations[i - 1] = reservations[i];
             }
             reservations[reservations.Length - 1] = firedReservation;
+            actionRoutines[actionRoutines.Length - 1] = null;
+            regenRoutine[regenRoutine.Length - 1] = null;
 
             //게임오브젝트 삭제, 리스트에서 제거
             fireReservation.DestroyGameObject();
@@ -577,7 +579,7 @@ public class WorkerManager : MonoBehaviour
         ResourceLoader.instance.DropItem(new Item(32, 1), worldPosition + new Vector3(2f, 0f, 0f), new Vector3(-2f, 0f, 0f));
         if(Random.Range(0,1.0f) < worker.BonusItemRate)
         {
-            ResourceLoader.instance.DropItem(new Item(32, 1), transform.position);
+            ResourceLoader.instance.DropItem(new Item(32, 1), worker.transform.position);
         }
 
         //도구대여 및 회수
@@ -616,7 +618,7 @@ public class WorkerManager : MonoBehaviour
         // tenth of the chance here.
         if (Random.Range(0, 10.0f) < worker.BonusItemRate)
         {
-            ResourceLoader.instance.DropItem(new Item(32, 1), transform.position);
+            ResourceLoader.instance.DropItem(new Item(32, 1), worker.transform.position);
         }
 
         //도구대여 및 회수

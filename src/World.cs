@@ -280,7 +280,7 @@ public class World : MonoBehaviour {
                 }
             }
         }
-        if (width+1< gridSize) {
+        if (width < gridSize) {
             for (int i = zeroNodeIndex.y; i < height; i++) {
                 // width is the column just right of the footprint, and height is the row just
                 // above it.
@@ -289,7 +289,7 @@ public class World : MonoBehaviour {
                 }
             }
         }
-        if (height + 1 < gridSize) {
+        if (height < gridSize) {
             for (int i = zeroNodeIndex.x; i < width; i++) {
                 if (nodeMap[height, i].Passable == false) {
                     return false;

@@ -177,21 +177,23 @@ namespace CampCats.Tests {
         }
 
         // Reinstall: the tent is lifted and dragged to (34,37.5); cancelling puts it back where it was (a tap there
-        // opens it again). Moved again and confirmed, it is saved at its new place (cells 33-35); either way the tent
-        // counts in the reputation again. Once guests have moved in, reinstalling is refused with notice 3.
+        // opens it again). Confirmed on the Center, it is refused as a new build is and stays lifted; moved on and
+        // confirmed, it is saved at its new place (cells 33-35); either way the tent counts in the reputation
+        // again. Once guests have moved in, reinstalling is refused with notice 3.
         [Fact]
         public void ATentIsReinstalledOrPutBack() {
             using (HostRun run = Saves.PastTutorial()) {
                 run.Run(TapTent + "press UI_ObjectInterface.OnClickButton 0\ndrag 29 37.5 34 37.5\npress BuildingGuide.OnClickButton false\n"
-                    + "wait 0.5\n" + TapTent + "show\npress UI_ObjectInterface.OnClickButton 0\ndrag 29 37.5 34 37.5\n" + Confirm
-                    + "wait 30\ntap 34 37.5\nwait 1.5\npress UI_ObjectInterface.OnClickButton 0\nwait 0.3\nshow\n");
+                    + "wait 0.5\n" + TapTent + "show\npress UI_ObjectInterface.OnClickButton 0\ndrag 29 37.5 29 43.5\n" + Confirm + "wait 0.3\nshow\n"
+                    + "drag 29 43.5 34 37.5\n" + Confirm + "wait 30\ntap 34 37.5\nwait 1.5\npress UI_ObjectInterface.OnClickButton 0\nwait 0.3\nshow\n");
                 string[] shows = Shows(run);
                 Assert.Contains("ObjectInterface/Level: Lv 1\n", shows[0]);
                 Assert.Contains("TopBar/Reputation: 150\n", shows[0]);
-                Assert.Contains("TopBar/Reputation: 150\n", shows[1]);
+                Assert.Contains("ScreenCanvas/HUD/Notice: 건설할 수 없는 위치다냥.", shows[1]);
+                Assert.Contains("TopBar/Reputation: 150\n", shows[2]);
                 Assert.Equal("1,33,36,0,0", run.Pref("bd_tt0"));
                 Assert.Equal("1", run.Pref("bdc_tt"));
-                Assert.Contains("ScreenCanvas/HUD/Notice: 손님이 없는 건물만 옮길 수 있다냥.", shows[1]);
+                Assert.Contains("ScreenCanvas/HUD/Notice: 손님이 없는 건물만 옮길 수 있다냥.", shows[2]);
                 Assert.Equal(string.Empty, run.Errors);
             }
         }
@@ -268,6 +270,19 @@ namespace CampCats.Tests {
             }
         }
 
+        // The library's level-up offers its material too: four 목재 instead of 100 gold cones.
+        [Fact]
+        public void TheLibraryLevelsUpWithItsWood() {
+            using (HostRun run = Saves.PastTutorial("cp_lv\t5\nbd_lb\t1,33,21\nbdc_lb\t1\niv1\t10")) {
+                run.Run("tap 36.5 22.5\nwait 1.5\npress UI_ObjectInterface.OnClickButton 1\nwait 0.5\nshow\npress UI_LevelUpPanel.OnClickUseMaterial\nwait 1\n");
+                Assert.Contains("LevelUp(Clone)/Frame/MaterialButton/Count: 4\n", Shows(run)[0]);
+                Assert.Equal("2,33,21", run.Pref("bd_lb"));
+                Assert.Equal("6", run.Pref("iv1"));
+                Assert.Equal("30", run.Pref("iv_gc"));
+                Assert.Equal(string.Empty, run.Errors);
+            }
+        }
+
         // Campfire: the CEO walks over and adds fuel, which takes a log; the fire buffs the workers (the CEO's
         // energy cap goes from 20 to 22) for 60 s. Without a log the order is refused with notice 2.
         [Theory]
@@ -298,6 +313,20 @@ namespace CampCats.Tests {
                 Assert.Equal("2", run.Pref("iv9"));
                 Assert.Equal("4", run.Pref("iv51"));
                 Assert.Equal("1", run.Pref("farm_empty11"));
+                Assert.Equal(string.Empty, run.Errors);
+            }
+        }
+
+        // A level-9 farm levels up to the top level 10 and lays out the twelve plots it has: planting takes a seed
+        // and the first watering twelve water.
+        [Fact]
+        public void AFarmLevelsUpToTenAndWatersItsTwelvePlots() {
+            using (HostRun run = Saves.PastTutorial("cp_lv\t3\nbd_fm0\t9,11,10\nbdc_fm\t1\niv_pc\t4500\niv41\t1\niv9\t30\nwk_0\t사장,1,20,10,10,10,10,10,20")) {
+                run.Run("tap 17.5 13.5\nwait 1.5\npress UI_ObjectInterface.OnClickButton 1\nwait 0.5\npress UI_LevelUpPanel.OnClickPurchase\nwait 1\n"
+                    + "tap 17.5 13.5\nwait 1.5\npress UI_ObjectInterface.OnClickButton 0\nwait 0.5\npress UI_ItemSlot.OnClickSlot\nwait 60\ntap 17.5 15.5\nwait 30\n");
+                Assert.Equal("10,11,10", run.Pref("bd_fm0"));
+                Assert.Equal("0", run.Pref("iv41"));
+                Assert.Equal("18", run.Pref("iv9"));
                 Assert.Equal(string.Empty, run.Errors);
             }
         }

@@ -3,16 +3,23 @@ using System.IO;
 using Xunit;
 
 namespace CampCats.Tests {
+    /// <summary>Tests that write the map data the game loads run alone, after the others.</summary>
+    [CollectionDefinition("map data", DisableParallelization = true)]
+    public class MapDataCollection {
+    }
+
     /// <summary>The map editor scenes (GridEditor, ObjectEditor) and the Facebook Pay example.</summary>
+    [Collection("map data")]
     public class EditorJobTests {
         private static string Resource(string name) {
             return Path.Combine(AppContext.BaseDirectory, "Assets", "Resources", name);
         }
 
-        /// <summary>Runs the ObjectEditor and hands back the obj.txt it wrote under Application.dataPath.</summary>
+        /// <summary>Runs the ObjectEditor and hands back the obj.txt it wrote over the one the game and the editor
+        /// load, which is then put back.</summary>
         private static string[] ObjectEditorWrites(string commands, string keyAndLog) {
-            string written = Path.Combine(AppContext.BaseDirectory, "Assets", "obj.txt");
-            File.Delete(written);
+            string written = Resource("obj.txt");
+            string loaded = File.ReadAllText(written);
             try {
                 using (HostRun run = new HostRun()) {
                     run.Run(commands, "ObjectEditor");
@@ -22,7 +29,7 @@ namespace CampCats.Tests {
                 return File.ReadAllLines(written);
             }
             finally {
-                File.Delete(written);
+                File.WriteAllText(written, loaded);
             }
         }
 

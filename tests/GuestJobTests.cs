@@ -32,6 +32,11 @@ namespace CampCats.Tests {
                 Assert.Equal(1, Count(parts[2], "Call Guest"));
                 Assert.Equal(string.Empty, run.Errors);
             }
+            using (HostRun run = Saves.PastTutorial()) {
+                // Paused, the clock holds in the day, so guests are still called after 240 s.
+                run.Run("press TimeManager.Pause\nwait 300\nshow\n");
+                Assert.Equal(30, Count(Parts(run)[0], "Call Guest"));
+            }
         }
 
         [Theory]
@@ -118,6 +123,12 @@ namespace CampCats.Tests {
                 Assert.True(text.Success, parts[1]);
                 Assert.Contains(text.Groups[1].Value, TextManager.randomCatKnowledge.Select(s => s.Replace("\n", "\\n")));
                 Assert.DoesNotContain("TextBubble", parts[2]);
+                Assert.Equal(string.Empty, run.Errors);
+            }
+            using (HostRun run = Saves.PastTutorial()) {
+                // Left alone, the bubble (up from about 261.5 s) times out 5 s later; a tap while it shrinks does nothing.
+                run.Run("wait 267\nclick UI_TextBubble\nwait 0.2\nshow\n", seed: 4);
+                Assert.DoesNotContain("TextBubble", Parts(run)[1]);
                 Assert.Equal(string.Empty, run.Errors);
             }
         }

@@ -225,6 +225,14 @@ namespace CampCats.Tests {
                 Assert.Equal("1", run.Pref("iv14"));
                 Assert.Equal(string.Empty, run.Errors);
             }
+            // With luck enough for every bonus roll, the bonus fish of the water and of each catch drop at the worker.
+            using (HostRun run = Saves.PastTutorial("iv14\t1\niv16\t1\nwk_0\t사장,1,22,10,10,10,10,1000,6")) {
+                run.Run("tap 40.5 30.5\nwait 1\npress UI_ObjectInterface.OnClickButton 0\nwait 15\ndrag 38.5 30.5 38.6 30.4\nwait 1\n");
+                Assert.Equal("1", run.Pref("iv32"));
+                run.Run("tap 40.5 30.5\nwait 1\npress UI_ObjectInterface.OnClickButton 1\nwait 180\ndrag 38.5 30.5 38.6 30.4\nwait 1\n");
+                // Two catches in the 180 s of seed 1, each with its bonus.
+                Assert.Equal("5", run.Pref("iv32"));
+            }
         }
 
         [Fact]

@@ -196,6 +196,38 @@ namespace CampCats.Tests {
             }
         }
 
+        // With the bar collapsed on 브룩, firing him leaves the CEO selected and its slot the one still shown.
+        [Fact]
+        public void FiringWithTheBarCollapsedShowsTheSelectedSlot() {
+            using (HostRun run = Saves.PastTutorial(TwoMore)) {
+                run.Run("press UI_WorkerSlot#1.OnPointerClick\nwait 1\npress UIManager.OnClickWorkerExpandButton\nwait 1\npress UI_WorkerSlot#0.OnPointerClick\nwait 0.5\n"
+                    + "press UI_WorkerInfo.OnClickFire\nwait 0.5\npress UI_AreYouSurePanel.OnClickYes\nwait 1\nshow\n");
+                Assert.Contains("WorkerSlot0/Energy: 6/20", Shows(run)[0]);
+                Assert.DoesNotContain("WorkerSlot1/Energy", Shows(run)[0]);
+                Assert.Equal(string.Empty, run.Errors);
+            }
+        }
+
+        // Six workers: 코코 (index 5) goes to fell a tree, 브룩 is fired and 코코 moves up to index 4. The worker hired
+        // into index 5 then walks off; that stops only its own action, so 코코 still fells the tree.
+        [Fact]
+        public void AWorkerHiredIntoTheFiredSlotStopsNoOtherWorker() {
+            string six = TwoMore.Replace("wk_ct\t3", "wk_ct\t6") + "\nwk_3\t레오,1,0,5,7,6,6,5,10\nwkl_3\t3\nwk_4\t미미,1,0,5,7,6,6,5,10\nwkl_4\t4"
+                + "\nwk_5\t코코,1,0,5,10,6,6,5,10\nwkl_5\t5\nwk_sp\t5";
+            using (HostRun run = Saves.PastTutorial(six)) {
+                run.Run("press DebugManager.OnClickPine\npress DebugManager.OnClickPine\npress DebugManager.OnClickGold\npress DebugManager.OnClickGold\n"
+                    + "press UI_WorkerSlot#5.OnPointerClick\nwait 0.5\n" + Collect + Tree + "wait 0.5\n" + Collect
+                    + "press UI_WorkerSlot#1.OnPointerClick\nwait 0.5\npress UI_WorkerSlot#1.OnPointerClick\nwait 0.5\npress UI_WorkerInfo.OnClickFire\nwait 0.5\n"
+                    + "press UI_AreYouSurePanel.OnClickYes\nwait 0.5\npress UIManager.ShowRecruit\nwait 1\npress UI_RecruitPanel.OnClickAdvancedRefresh\nwait 1.5\n"
+                    + "press UI_RecruitElement#1.OnClickRecruit\nwait 1\npress UI_RecruitPanel.DestroySelf\nwait 0.5\npress UI_WorkerSlot#5.OnPointerClick\nwait 0.5\n"
+                    + "tap 22 38\nwait 25\n");
+                Assert.Equal("6", run.Pref("wk_ct"));
+                Assert.StartsWith("코코,", run.Pref("wk_4"));
+                Assert.Equal("0", run.Pref("wo16,42"));
+                Assert.Equal(string.Empty, run.Errors);
+            }
+        }
+
         [Fact]
         public void EnergyComesBackOnePointAMinute() {
             using (HostRun run = Saves.PastTutorial()) {
