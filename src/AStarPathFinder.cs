@@ -11,11 +11,11 @@ using Priority_Queue;
 public static class AStarPathFinder
 {
     private static FastPriorityQueue<Node> openQueue = null;
-    private static Node[,] nodePath;
+    private static Node[,] nodeMap;
     private static Node currentNode;
     public static void LoadWorldData()
     {
-        nodePath = World.instance.nodeMap;
+        nodeMap = World.instance.nodeMap;
         // Capacity covers the 64x64 = 4096 cells of the map, so every cell can be queued at once.
         openQueue = new FastPriorityQueue<Node>(4096 + 2);
     }
@@ -35,8 +35,8 @@ public static class AStarPathFinder
         {
             for (int b = 0; b < 64; b++)
             {
-                AStarPathFinder.nodePath[a, b].visited = false;
-                AStarPathFinder.nodePath[a, b].parent = null;
+                AStarPathFinder.nodeMap[a, b].visited = false;
+                AStarPathFinder.nodeMap[a, b].parent = null;
             }
         }
 
@@ -81,7 +81,7 @@ public static class AStarPathFinder
         {
             List<Node> path = new List<Node>();
             // The map is indexed [y, x]. This fetches the same node that was just dequeued.
-            Node parent = AStarPathFinder.nodePath[AStarPathFinder.currentNode.nodeIndex.y, AStarPathFinder.currentNode.nodeIndex.x];
+            Node parent = AStarPathFinder.nodeMap[AStarPathFinder.currentNode.nodeIndex.y, AStarPathFinder.currentNode.nodeIndex.x];
             // The start node is visited before expansion and never gets a parent, so the walk
             // stops before it and it is added explicitly below.
             while (parent.parent != null)
@@ -116,8 +116,8 @@ public static class AStarPathFinder
         {
             for (int b = 0; b < 64; b++)
             {
-                AStarPathFinder.nodePath[a, b].visited = false;
-                AStarPathFinder.nodePath[a, b].parent = null;
+                AStarPathFinder.nodeMap[a, b].visited = false;
+                AStarPathFinder.nodeMap[a, b].parent = null;
             }
         }
 
@@ -159,7 +159,7 @@ public static class AStarPathFinder
         if (hadPath)
         {
             List<Vector2> path = new List<Vector2>();
-            Node parent = AStarPathFinder.nodePath[AStarPathFinder.currentNode.nodeIndex.y, AStarPathFinder.currentNode.nodeIndex.x];
+            Node parent = AStarPathFinder.nodeMap[AStarPathFinder.currentNode.nodeIndex.y, AStarPathFinder.currentNode.nodeIndex.x];
             while (parent.parent != null)
             {
                 path.Insert(0, parent.WorldPosition);
@@ -181,7 +181,7 @@ public static class AStarPathFinder
             return;
         }
 
-        Node nearNode = AStarPathFinder.nodePath
+        Node nearNode = AStarPathFinder.nodeMap
             [AStarPathFinder.currentNode.nodeIndex.y + toY, AStarPathFinder.currentNode.nodeIndex.x + toX];
 
         if (!nearNode.Passable)

@@ -47,8 +47,8 @@ public class B_CampCar : AccommodationBuilding
     {
         World.instance.CancelSelect();
 
-        int dailyCost = NumericDB.GetCost_Car(level);
-        UIManager.instance.ShowBuildingLevelUp().Init(this, null, dailyCost, LevelUp, false);
+        int levelUpCost = NumericDB.GetCost_Car(level);
+        UIManager.instance.ShowBuildingLevelUp().Init(this, null, levelUpCost, LevelUp, false);
     }
 
     public override void RegisterGuests(Family family)

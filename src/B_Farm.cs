@@ -103,9 +103,9 @@ public class B_Farm : BuildingObject
     {
         World.instance.CancelSelect();
 
-        int dailyCost = NumericDB.GetCost_Farm(level);
-        Item levelUpItem = new Item(1, dailyCost / 250);
-        UIManager.instance.ShowBuildingLevelUp().Init(this, levelUpItem, dailyCost, LevelUp, true);
+        int levelUpCost = NumericDB.GetCost_Farm(level);
+        Item levelUpItem = new Item(1, levelUpCost / 250);
+        UIManager.instance.ShowBuildingLevelUp().Init(this, levelUpItem, levelUpCost, LevelUp, true);
     }
 
     public override string LevelUpExplainText()

@@ -44,9 +44,9 @@ public class B_Hammock : ServiceBuilding
     {
         World.instance.CancelSelect();
 
-        int dailyCost = NumericDB.GetCost_Hammock(level);
-        Item levelUpItem = new Item(8, dailyCost / 50);
-        UIManager.instance.ShowBuildingLevelUp().Init(this, levelUpItem, dailyCost, LevelUp, true);
+        int levelUpCost = NumericDB.GetCost_Hammock(level);
+        Item levelUpItem = new Item(8, levelUpCost / 50);
+        UIManager.instance.ShowBuildingLevelUp().Init(this, levelUpItem, levelUpCost, LevelUp, true);
     }
 
     public override void ActionGuest(Guest guest)

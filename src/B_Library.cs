@@ -71,9 +71,9 @@ public class B_Library : ServiceBuilding
     {
         World.instance.CancelSelect();
 
-        int dailyCost = NumericDB.GetCost_Cafe(level);
-        Item levelUpItem = new Item(1, dailyCost / 25);
-        UIManager.instance.ShowBuildingLevelUp().Init(this, levelUpItem, dailyCost, LevelUp, false);
+        int levelUpCost = NumericDB.GetCost_Cafe(level);
+        Item levelUpItem = new Item(1, levelUpCost / 25);
+        UIManager.instance.ShowBuildingLevelUp().Init(this, levelUpItem, levelUpCost, LevelUp, false);
     }
 
     public override string LevelUpExplainText()

@@ -137,7 +137,7 @@ public class BuildingObject : WorldObject
     #endregion
 
     #region Reinstall
-    protected Vector3 fm;
+    protected Vector3 reinstallStartPosition;
     /// <summary>
     /// Lifts the building off the grid and out of the manager while it is moved, so its own cells
     /// do not block the preview.
@@ -148,7 +148,7 @@ public class BuildingObject : WorldObject
         UIManager.instance.SetBuildMode();
 
         // Start position, restored if the move is cancelled.
-        fm = transform.position;
+        reinstallStartPosition = transform.position;
 
         DeregisterToWorld();
         BuildingManager.instance.DeregisterBuilding(buildingType, this);
@@ -171,7 +171,7 @@ public class BuildingObject : WorldObject
         if (confirm)
             Place(centerPosition);
         else
-            Place(fm);
+            Place(reinstallStartPosition);
         // Registered again in both branches, undoing the deregistration done in Reinstall.
         BuildingManager.instance.RegisterBuilding(buildingType, this);
         PlayerData.ResetReputation();

@@ -180,17 +180,17 @@ public class GameManager : MonoBehaviour {
         TimeSpan diff = DateTime.Now - lastTime;
 
 
-        int tempTime = 0;
+        int spanSeconds = 0;
         // Any gap of a day or more adds a flat 86400 seconds plus the leftover hours, minutes and
         // seconds. For 3 days 2 hours the result is 86400 + 7200 = 93600, not 266400.
         if (diff.Days > 0) {
-            tempTime += 86400;
+            spanSeconds += 86400;
         }
 
-        tempTime += diff.Hours * 3600 + diff.Minutes * 60 + diff.Seconds;
+        spanSeconds += diff.Hours * 3600 + diff.Minutes * 60 + diff.Seconds;
 
-        spanFromLast = tempTime;
-        Debug.Log("span from last : " + tempTime);
+        spanFromLast = spanSeconds;
+        Debug.Log("span from last : " + spanSeconds);
     }
 
     public int GetTimeSpanFromLast() {

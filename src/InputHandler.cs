@@ -54,9 +54,9 @@ public class InputHandler : MonoBehaviour, IPointerClickHandler, IPointerDownHan
             switch (UIManager.instance.InputMode) {
                 // 일반 모드
                 case WorldInputMode.Normal:
-                    Worker tempWorker = WorkerManager.instance.GetWorkerWithWorldPosition(mainCamera.ScreenToWorldPoint(eventData.position));
-                    if (tempWorker != null) {
-                        UIManager.instance.OnClickWorker(tempWorker.Index);
+                    Worker tappedWorker = WorkerManager.instance.GetWorkerWithWorldPosition(mainCamera.ScreenToWorldPoint(eventData.position));
+                    if (tappedWorker != null) {
+                        UIManager.instance.OnClickWorker(tappedWorker.Index);
                     }
                     else {
                         World.instance.OnClickWorldPosition_NormalMode(mainCamera.ScreenToWorldPoint(eventData.position));

@@ -132,16 +132,16 @@ public class ResourceLoader : MonoBehaviour
 
     public void DropItem(Item itemInfo, Vector3 worldPos)
     {
-        var instance = Instantiate(prefab_ItemObject).GetComponent<WorldDropItem>();
-        instance.Drop(itemInfo, worldPos);
+        var dropItem = Instantiate(prefab_ItemObject).GetComponent<WorldDropItem>();
+        dropItem.Drop(itemInfo, worldPos);
     }
 
     public void DropItem(Item itemInfo, Vector3 worldPos, Vector3 direction)
     {
         // Jitter of up to ±0.5 on x and y, so items dropped together don't land on one spot.
         direction = direction + new Vector3(Random.Range(-0.5f, 0.5f), Random.Range(-0.5f, 0.5f), 0);
-        var instance = Instantiate(prefab_ItemObject).GetComponent<WorldDropItem>();
-        instance.Drop(itemInfo, worldPos, worldPos + direction);
+        var dropItem = Instantiate(prefab_ItemObject).GetComponent<WorldDropItem>();
+        dropItem.Drop(itemInfo, worldPos, worldPos + direction);
     }
 
     public CharacterRenderer LoadCharacterRenderer(int lookID, Transform parent)
@@ -201,10 +201,10 @@ public class ResourceLoader : MonoBehaviour
     {
         SoundManager.instance.PlaySpatialFx(SoundManager.instance.sfx_UI_Bubble, parent.position);
         // Parented so the bubble follows its owner. It sits 4 units above the owner.
-        var instance = Instantiate(prefab_TextBubble, parent.transform.position + new Vector3(0, 4f, 0), Quaternion.identity, parent).GetComponent<UI_TextBubble>();
+        var textBubble = Instantiate(prefab_TextBubble, parent.transform.position + new Vector3(0, 4f, 0), Quaternion.identity, parent).GetComponent<UI_TextBubble>();
         // Lets the caller draw the icon above overlapping sprites.
-        instance.iconRenderer.sortingOrder = sortOrder;
-        return instance;
+        textBubble.iconRenderer.sortingOrder = sortOrder;
+        return textBubble;
     }
 
     #endregion

@@ -22,7 +22,7 @@ public class TutorialManager : MonoBehaviour
 
 	private bool clearFirst = false;
 	private bool clearSecond = false;
-	private bool clearThirtd = false;
+	private bool clearThird = false;
 
 	private bool firstCraft = true;
 
@@ -333,7 +333,7 @@ public class TutorialManager : MonoBehaviour
 		}
 		if (tutorialProgress == 18)
 		{
-			clearThirtd = true;
+			clearThird = true;
 		}
 	}
 
@@ -347,7 +347,7 @@ public class TutorialManager : MonoBehaviour
 		{
 			OnClickTutorialClicker();
 		}
-		if (tutorialProgress == 18 && clearThirtd)
+		if (tutorialProgress == 18 && clearThird)
 		{
 			OnClickTutorialClicker();
 		}

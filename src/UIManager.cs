@@ -427,7 +427,7 @@ public class UIManager : MonoBehaviour
     /// <summary>
     /// Gap from the last visible slot to the expand button.
     /// </summary>
-    Vector2 worekrExpandButtonOffset = new Vector2(80, 0); // local
+    Vector2 workerExpandButtonOffset = new Vector2(80, 0); // local
 
     /// <summary>
     /// Slot i sits at first + interval * i, e.g. slot 2 at (280, 70).
@@ -453,7 +453,7 @@ public class UIManager : MonoBehaviour
             workerSlot[i].gameObject.SetActive(true);
         }
 
-        workerExpandButton.anchoredPosition = workerUiFirstPos + workerUiInterval * (i - 1) + worekrExpandButtonOffset;
+        workerExpandButton.anchoredPosition = workerUiFirstPos + workerUiInterval * (i - 1) + workerExpandButtonOffset;
 
         for (; i < workerSlot.Length; i++)
         {
@@ -564,7 +564,7 @@ public class UIManager : MonoBehaviour
                     {
                         slotRect[i].anchoredPosition = workerUiFirstPos + workerUiInterval * i;
                     }
-                    workerExpandButton.anchoredPosition = slotRect[slotRect.Length-1].anchoredPosition + worekrExpandButtonOffset;
+                    workerExpandButton.anchoredPosition = slotRect[slotRect.Length-1].anchoredPosition + workerExpandButtonOffset;
                     selectRect.anchoredPosition = slotRect[WorkerManager.instance.CurrentSelectedWorkerIndex].anchoredPosition;
                     break;
                 }
@@ -573,7 +573,7 @@ public class UIManager : MonoBehaviour
                 {
                     slotRect[i].anchoredPosition = workerUiFirstPos + Vector2.Lerp(Vector3.zero, workerUiInterval * i, workerExpandInterpolateValue);
                 }
-                workerExpandButton.anchoredPosition = slotRect[slotRect.Length-1].anchoredPosition + worekrExpandButtonOffset;
+                workerExpandButton.anchoredPosition = slotRect[slotRect.Length-1].anchoredPosition + workerExpandButtonOffset;
                 selectRect.anchoredPosition = slotRect[WorkerManager.instance.CurrentSelectedWorkerIndex].anchoredPosition;
                 yield return null;
             }
@@ -593,7 +593,7 @@ public class UIManager : MonoBehaviour
                     {
                         slotRect[i].anchoredPosition = workerUiFirstPos;
                     }
-                    workerExpandButton.anchoredPosition = workerUiFirstPos + worekrExpandButtonOffset;
+                    workerExpandButton.anchoredPosition = workerUiFirstPos + workerExpandButtonOffset;
                     selectRect.anchoredPosition = slotRect[WorkerManager.instance.CurrentSelectedWorkerIndex].anchoredPosition;
                     break;
                 }
@@ -602,7 +602,7 @@ public class UIManager : MonoBehaviour
                 {
                     slotRect[i].anchoredPosition = workerUiFirstPos + Vector2.Lerp(workerUiInterval * i, Vector3.zero, workerExpandInterpolateValue);
                 }
-                workerExpandButton.anchoredPosition = slotRect[slotRect.Length - 1].anchoredPosition + worekrExpandButtonOffset;
+                workerExpandButton.anchoredPosition = slotRect[slotRect.Length - 1].anchoredPosition + workerExpandButtonOffset;
                 selectRect.anchoredPosition = slotRect[WorkerManager.instance.CurrentSelectedWorkerIndex].anchoredPosition;
                 yield return null;
             }
@@ -637,7 +637,7 @@ public class UIManager : MonoBehaviour
             {
                 workerSlot[i].GetComponent<RectTransform>().anchoredPosition = workerUiFirstPos + workerUiInterval * i;
                 workerSlot[i].gameObject.SetActive(true);
-                workerExpandButton.anchoredPosition = workerUiFirstPos + workerUiInterval * i + worekrExpandButtonOffset;
+                workerExpandButton.anchoredPosition = workerUiFirstPos + workerUiInterval * i + workerExpandButtonOffset;
             }
             else
             {
@@ -660,7 +660,7 @@ public class UIManager : MonoBehaviour
         {
             workerSlot[index].GetComponent<RectTransform>().anchoredPosition = workerUiFirstPos + workerUiInterval * index;
             workerSlot[index].gameObject.SetActive(true);
-            workerExpandButton.anchoredPosition = workerUiFirstPos + workerUiInterval * index + worekrExpandButtonOffset;
+            workerExpandButton.anchoredPosition = workerUiFirstPos + workerUiInterval * index + workerExpandButtonOffset;
         }
         else
         {

@@ -7,7 +7,7 @@ public class WorkerManager : MonoBehaviour
     public static WorkerManager instance = null;
 
     public const int workerCountMax = 6;
-    private int currentSelectedWorker;
+    private int currentSelectedWorkerIndex;
     public static Worker fireReservation;
 
     /// <summary>
@@ -52,8 +52,8 @@ public class WorkerManager : MonoBehaviour
     /// the others down.
     /// </summary>
     public Worker Ceo { get { return workerList[0]; } }
-    public Worker CurrentSelectedWorker { get { return workerList[currentSelectedWorker]; } }
-    public int CurrentSelectedWorkerIndex { get { return currentSelectedWorker; } }
+    public Worker CurrentSelectedWorker { get { return workerList[currentSelectedWorkerIndex]; } }
+    public int CurrentSelectedWorkerIndex { get { return currentSelectedWorkerIndex; } }
 
     public Worker GetWorkerWithWorldPosition(Vector3 worldPosition)
     {
@@ -191,11 +191,11 @@ public class WorkerManager : MonoBehaviour
     /// </summary>
     public void SelectWorker(int index)
     {
-        reservations[currentSelectedWorker].HideReservation();
-        reservations[currentSelectedWorker].HideCancel();
-        currentSelectedWorker = index;
-        if (UIManager.instance.InputMode == WorldInputMode.Collect) reservations[currentSelectedWorker].ShowReservation();
-        reservations[currentSelectedWorker].ShowCancel();
+        reservations[currentSelectedWorkerIndex].HideReservation();
+        reservations[currentSelectedWorkerIndex].HideCancel();
+        currentSelectedWorkerIndex = index;
+        if (UIManager.instance.InputMode == WorldInputMode.Collect) reservations[currentSelectedWorkerIndex].ShowReservation();
+        reservations[currentSelectedWorkerIndex].ShowCancel();
     }
 
     public bool TryMove(Vector2 destWorldPosition)
@@ -207,7 +207,7 @@ public class WorkerManager : MonoBehaviour
         CancelAction(CurrentSelectedWorker);
 
         //이동 코루틴 실행
-        actionRoutines[currentSelectedWorker] = StartCoroutine(MoveRoutine(CurrentSelectedWorker, destWorldPosition));
+        actionRoutines[currentSelectedWorkerIndex] = StartCoroutine(MoveRoutine(CurrentSelectedWorker, destWorldPosition));
         return true;
     }
 
@@ -265,7 +265,7 @@ public class WorkerManager : MonoBehaviour
         CurrentSelectedWorker.CurrentState = WorkerState.Work;
 
         //땔감넣기 코루틴 실행
-        actionRoutines[currentSelectedWorker] = StartCoroutine(AddFuelRoutine(CurrentSelectedWorker, onComplete));
+        actionRoutines[currentSelectedWorkerIndex] = StartCoroutine(AddFuelRoutine(CurrentSelectedWorker, onComplete));
         return true;
     }
 
@@ -283,7 +283,7 @@ public class WorkerManager : MonoBehaviour
         CurrentSelectedWorker.CurrentState = WorkerState.Work;
 
         //제작 코루틴 실행
-        actionRoutines[currentSelectedWorker] = StartCoroutine(CraftRoutine(CurrentSelectedWorker, itemRecipe));
+        actionRoutines[currentSelectedWorkerIndex] = StartCoroutine(CraftRoutine(CurrentSelectedWorker, itemRecipe));
         return true;
     }
 
@@ -334,7 +334,7 @@ public class WorkerManager : MonoBehaviour
         CancelAction(CurrentSelectedWorker);
         CurrentSelectedWorker.CurrentState = WorkerState.Work;
 
-        actionRoutines[currentSelectedWorker] = StartCoroutine(BuildRoutine(CurrentSelectedWorker, recipe));
+        actionRoutines[currentSelectedWorkerIndex] = StartCoroutine(BuildRoutine(CurrentSelectedWorker, recipe));
         return true;
     }
 
@@ -381,7 +381,7 @@ public class WorkerManager : MonoBehaviour
         //실행중인 행동 중지
         CancelAction(CurrentSelectedWorker);
         CurrentSelectedWorker.CurrentState = WorkerState.Work;
-        actionRoutines[currentSelectedWorker] = StartCoroutine(GetWaterRoutine(CurrentSelectedWorker, getWaterPosition));
+        actionRoutines[currentSelectedWorkerIndex] = StartCoroutine(GetWaterRoutine(CurrentSelectedWorker, getWaterPosition));
         return true;
     }
 
@@ -784,20 +784,20 @@ public class WorkerManager : MonoBehaviour
     //채집모드일때 UI에서 예약표시 설정
     public void ShowCollectionReservation(bool isActive)
     {
-        if (isActive) reservations[currentSelectedWorker].ShowReservation();
-        else reservations[currentSelectedWorker].HideReservation();
+        if (isActive) reservations[currentSelectedWorkerIndex].ShowReservation();
+        else reservations[currentSelectedWorkerIndex].HideReservation();
     }
 
     public void OnClickNatureObjectInCollectionMode(Collectable target)
     {
         // This assumes targetList holds at least one element. When the first target changes, the
         // current work is cancelled and the reservation is restarted at once.
-        var prevTarget = reservations[currentSelectedWorker].targetList[0];
-        reservations[currentSelectedWorker].OnClickTarget(target);
-        if (prevTarget != null && prevTarget != reservations[currentSelectedWorker].targetList[0])
+        var prevTarget = reservations[currentSelectedWorkerIndex].targetList[0];
+        reservations[currentSelectedWorkerIndex].OnClickTarget(target);
+        if (prevTarget != null && prevTarget != reservations[currentSelectedWorkerIndex].targetList[0])
         {
             CancelAction(CurrentSelectedWorker);
-            if (!reservations[currentSelectedWorker].LetsGoNext(0f)) CurrentSelectedWorker.IdleAnimation(AnimationDirection.Front);
+            if (!reservations[currentSelectedWorkerIndex].LetsGoNext(0f)) CurrentSelectedWorker.IdleAnimation(AnimationDirection.Front);
         }
     }
 }

@@ -428,23 +428,23 @@ public class World : MonoBehaviour {
         StartCoroutine(WeedRegenRoutine());
         StartCoroutine(RockRegenRoutine());
 
-        int t1=0,t2=0, t3 = 0, t4 = 0;
+        int treeCount=0,flowerCount=0, weedCount = 0, rockCount = 0;
         for (int i = 0; i < woList.Count; i++) {
-            if (woList[i] is N_Tree && t1 < regenTreeCnt) {
-                regenedTree[t1] = woList[i];
-                t1++;
+            if (woList[i] is N_Tree && treeCount < regenTreeCnt) {
+                regenedTree[treeCount] = woList[i];
+                treeCount++;
             }
-            else if (woList[i] is C_Flower && t2 < regenFlowerCnt) {
-                regenedFlowers[t2] = woList[i];
-                t2++;
+            else if (woList[i] is C_Flower && flowerCount < regenFlowerCnt) {
+                regenedFlowers[flowerCount] = woList[i];
+                flowerCount++;
             }
-            else if (woList[i] is N_Weed && t3 < regenWeedCnt) {
-                regenedWeeds[t3] = woList[i];
-                t3++;
+            else if (woList[i] is N_Weed && weedCount < regenWeedCnt) {
+                regenedWeeds[weedCount] = woList[i];
+                weedCount++;
             }
-            else if (woList[i] is N_Rock && t4 < regenRockCnt) {
-                regenedRocks[t4] = woList[i];
-                t4++;
+            else if (woList[i] is N_Rock && rockCount < regenRockCnt) {
+                regenedRocks[rockCount] = woList[i];
+                rockCount++;
             }
         }
     }

@@ -80,13 +80,13 @@ public class WorldGridGenerater : MonoBehaviour
             for (int n = 0; n < 64; n++)
             {
                 // A missing key reads as 0, meaning no object at that cell.
-                int tableKey = PlayerPrefs.GetInt("wo" + n + "," + m, 0);
-                if (tableKey > 0)
+                int objectId = PlayerPrefs.GetInt("wo" + n + "," + m, 0);
+                if (objectId > 0)
                 {
-                    var w = ResourceLoader.instance.ParseToObject(tableKey).GetComponent<WorldObject>();
+                    var w = ResourceLoader.instance.ParseToObject(objectId).GetComponent<WorldObject>();
                     w.Place(new Vector2(n + w.ObjectSize.x * 0.5f, m + w.ObjectSize.y * 0.5f));
 
-                    (w as WorldObject).parseID = tableKey;
+                    (w as WorldObject).parseID = objectId;
                     list.Add(w);
                 }
             }
