@@ -146,7 +146,7 @@ namespace CampHost {
             ui.img_actionBtn = new[] { Image("BuildButton", hud), Image("CollectButton", hud) };
 
             Transform slots = Ui("WorkerSlots", hud).transform;
-            ui.workerSlot = new UI_WorkerSlot[6];
+            ui.workerSlot = new UI_WorkerSlot[WorkerManager.workerCountMax];
             for (int i = 0; i < ui.workerSlot.Length; i++) {
                 UI_WorkerSlot slot = Add<UI_WorkerSlot>("WorkerSlot" + i, slots);
                 slot.txt_Energy = Text("Energy", slot.transform);

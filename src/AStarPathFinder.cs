@@ -31,9 +31,9 @@ public static class AStarPathFinder
         }
 
         // Clears state left by the previous search. Assumes a 64x64 map indexed [y, x].
-        for (int a = 0; a < 64; a++)
+        for (int a = 0; a < World.gridSize; a++)
         {
-            for (int b = 0; b < 64; b++)
+            for (int b = 0; b < World.gridSize; b++)
             {
                 AStarPathFinder.nodeMap[a, b].visited = false;
                 AStarPathFinder.nodeMap[a, b].parent = null;
@@ -112,9 +112,9 @@ public static class AStarPathFinder
             return onePath;
         }
 
-        for (int a = 0; a < 64; a++)
+        for (int a = 0; a < World.gridSize; a++)
         {
-            for (int b = 0; b < 64; b++)
+            for (int b = 0; b < World.gridSize; b++)
             {
                 AStarPathFinder.nodeMap[a, b].visited = false;
                 AStarPathFinder.nodeMap[a, b].parent = null;

@@ -92,7 +92,7 @@ public class AccommodationBuilding : BuildingObject
         }
         else
         {
-            UIManager.instance.Notice(16);
+            UIManager.instance.Notice((int)NoticeEventType.OnWork_Guest);
             SoundManager.instance.PlayUIFx(SoundManager.instance.sfx_Warning);
         }
     }

@@ -31,7 +31,7 @@ public class AdSystem : MonoBehaviour
             // When the SDK is not initialised, this only starts initialisation and shows a notice.
             // The player must try again.
             Init();
-            UIManager.instance.Notice(19, string.Empty);
+            UIManager.instance.Notice((int)NoticeEventType.Network_Fail, string.Empty);
         }
     }
 

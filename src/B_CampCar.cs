@@ -26,10 +26,10 @@ public class B_CampCar : AccommodationBuilding
         SoundManager.instance.PlayUIFx(SoundManager.instance.sfx_UI_Common);
         // Three buttons below level 10 (reinstall, demolish, level up); from level 10 only the
         // first two.
-        UIManager.instance.objectInterface.SetButtonCount(level < 10 ? 3 : 2);
+        UIManager.instance.objectInterface.SetButtonCount(level < buildingLevelMax ? 3 : 2);
         UIManager.instance.objectInterface.SetFunction(0, Reinstall, ResourceLoader.instance.LoadActionIcon(ActionIconType.Reinstall));
         UIManager.instance.objectInterface.SetFunction(1, TryDemolish, ResourceLoader.instance.LoadActionIcon(ActionIconType.Demolish));
-        if (level < 10)
+        if (level < buildingLevelMax)
         {
             UIManager.instance.objectInterface.SetFunction(2, TryLevelUp, ResourceLoader.instance.LoadActionIcon(ActionIconType.LevelUp));
         }

@@ -37,7 +37,7 @@ public class B_CampFire : BuildingObject
     {
         SoundManager.instance.PlayUIFx(SoundManager.instance.sfx_UI_Common);
         UIManager.instance.objectInterface.SetButtonCount(1);
-        UIManager.instance.objectInterface.SetFunction(0, AddFuelOrder, ResourceLoader.instance.LoadItemSprite(0));
+        UIManager.instance.objectInterface.SetFunction(0, AddFuelOrder, ResourceLoader.instance.LoadItemSprite(ItemCode.Log));
         UIManager.instance.objectInterface.Show(transform.position);
         return true;
     }

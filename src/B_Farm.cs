@@ -84,9 +84,9 @@ public class B_Farm : BuildingObject
             return false;
         }
         SoundManager.instance.PlayUIFx(SoundManager.instance.sfx_UI_Common);
-        UIManager.instance.objectInterface.SetButtonCount(level < 10 ? 2 : 1);
+        UIManager.instance.objectInterface.SetButtonCount(level < buildingLevelMax ? 2 : 1);
         UIManager.instance.objectInterface.SetFunction(0, OnClickFarming, ResourceLoader.instance.LoadActionIcon(ActionIconType.Farm));
-        if (level < 10)
+        if (level < buildingLevelMax)
         {
             UIManager.instance.objectInterface.SetFunction(1, TryLevelUp, ResourceLoader.instance.LoadActionIcon(ActionIconType.LevelUp));
         }

@@ -13,7 +13,7 @@ public class DebugManager : MonoBehaviour
 
     public Transform gizmoParent;
     Color[] nodeColor = { new Color(1f, 1f, 1f, 0.2f), new Color(1f, 0f, 0f, 0.2f), new Color(0f, 1f, 1f, 0.2f) };
-    SpriteRenderer[,] gizmoMap = new SpriteRenderer[64, 64];
+    SpriteRenderer[,] gizmoMap = new SpriteRenderer[World.gridSize, World.gridSize];
 
     private void Awake()
     {
@@ -76,10 +76,10 @@ public class DebugManager : MonoBehaviour
         TextAsset worldFile = Resources.Load<TextAsset>("wld");
         string[] currentMapLine = worldFile.text.Split('\n');
 
-        for (int j = 0; j < 64; j++)
+        for (int j = 0; j < World.gridSize; j++)
         {
             char[] charMapLine = currentMapLine[j].ToCharArray();
-            for (int k = 0; k < 64; k++)
+            for (int k = 0; k < World.gridSize; k++)
             {
                 if (gizmoMap[j, k] != null)
                     Destroy(gizmoMap[j, k].gameObject);

@@ -148,7 +148,7 @@ public class Item {
 
     public Sprite GetToolSprite() {
         // Id 14 has its own tool sprite; every other item uses its normal sprite.
-        if (ID == 14) {
+        if (ID == ItemCode.FishingRod) {
             return ResourceLoader.instance.LoadFishRodToolSprite();
         }
         return GetSprite();

@@ -90,7 +90,7 @@ public static class PlayerData
         PlayerPrefs.SetInt("cp_lv", level);
         // Stores 1 for an unlocked entry. OnGuestVisit stores 2 for an owned one, and
         // LoadCollectionRegion reads both back as CollectType values.
-        PlayerPrefs.SetInt("cl_cs" + (level - 1), 1);
+        PlayerPrefs.SetInt("cl_cs" + (level - 1), (int)CollectType.Unlock);
         PlayerPrefs.Save();
     }
 
@@ -485,7 +485,7 @@ public static class PlayerData
         if(currentCollectState[guestLookID] != CollectType.Own)
         {
             currentCollectState[guestLookID] = CollectType.Own;
-            PlayerPrefs.SetInt("cl_cs" + guestLookID, 2);
+            PlayerPrefs.SetInt("cl_cs" + guestLookID, (int)CollectType.Own);
             PlayerPrefs.Save();
             UIManager.instance.CollectionNewSetActive(true);
         }

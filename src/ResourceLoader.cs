@@ -51,7 +51,7 @@ public class ResourceLoader : MonoBehaviour
     public Sprite LoadFishRodToolSprite()
     {
         // This is the tool variant of item 14, loaded from "Item/14t".
-        return Resources.Load<Sprite>("Item/" + 14 + "t");
+        return Resources.Load<Sprite>("Item/" + ItemCode.FishingRod + "t");
     }
 
     public Sprite LoadCropSprite(CropType cType, int flowerIndex, bool isGrowed)

@@ -15,7 +15,7 @@ public class TestGridGenerator : MonoBehaviour {
     Vector3 mouseDownPos;
     int x, y;
 
-    Node[,] nodeMap = new Node[64,64];
+    Node[,] nodeMap = new Node[World.gridSize,World.gridSize];
 
     /// <summary>
     /// Indexed by NodeType value 0–2, so a type outside that range has no colour.
@@ -27,8 +27,8 @@ public class TestGridGenerator : MonoBehaviour {
         new Color(0f,1f,1f,0.2f),
     };
 
-    SpriteRenderer[,] gizmoMap = new SpriteRenderer[64, 64];
-    NodeType[,] nodeTypes = new NodeType[64, 64];
+    SpriteRenderer[,] gizmoMap = new SpriteRenderer[World.gridSize, World.gridSize];
+    NodeType[,] nodeTypes = new NodeType[World.gridSize, World.gridSize];
 
 
     void Awake()
@@ -45,10 +45,10 @@ public class TestGridGenerator : MonoBehaviour {
         string[] lineData = manualFile.text.Split("\n"[0]);
 
         // 불러온 데이터로 출력하기
-        for (int i = 0; i < 64; i++)
+        for (int i = 0; i < World.gridSize; i++)
         {
             var line = lineData[i].ToCharArray();
-            for (int j = 0; j < 64; j++)
+            for (int j = 0; j < World.gridSize; j++)
             {
                 // Create Gizmo
                 gizmoMap[i, j] = Instantiate(prefab_Gizmo, new Vector3(j + 0.5f, i + 0.5f, 0), Quaternion.identity).GetComponent<SpriteRenderer>();
@@ -64,8 +64,8 @@ public class TestGridGenerator : MonoBehaviour {
 
     public void GenerateDebugGrid()
     {
-        for (int i = 0; i < 64; i++) {
-            for (int j = 0; j < 64; j++) {
+        for (int i = 0; i < World.gridSize; i++) {
+            for (int j = 0; j < World.gridSize; j++) {
                 // Create Gizmo
                 gizmoMap[i, j] = Instantiate(prefab_Gizmo, new Vector3(j + 0.5f, i + 0.5f, 0), Quaternion.identity).GetComponent<SpriteRenderer>();
 
@@ -89,7 +89,7 @@ public class TestGridGenerator : MonoBehaviour {
             character_Preview.transform.position = new Vector3(x+ 0.5f, y +0.5f, 0);
 
             // Left click cycles forward 0→1→2→0.
-            if (x >= 0 && x < 64 && y >= 0 && y < 64)
+            if (x >= 0 && x < World.gridSize && y >= 0 && y < World.gridSize)
             {
                 nodeTypes[y, x] = (NodeType)(((int)nodeTypes[y, x] + 1) % 3);
                 gizmoMap[y, x].color = nodeColor[(int)nodeTypes[y, x]];
@@ -103,7 +103,7 @@ public class TestGridGenerator : MonoBehaviour {
             character_Preview.transform.position = new Vector3(x + 0.5f, y + 0.5f, 0);
 
             // Adding 2 mod 3 steps backward, the same as −1, without producing a negative index.
-            if (x >= 0 && x < 64 && y >= 0 && y < 64)
+            if (x >= 0 && x < World.gridSize && y >= 0 && y < World.gridSize)
             {
                 nodeTypes[y, x] = (NodeType)(((int)nodeTypes[y, x] + 2) % 3);
                 gizmoMap[y, x].color = nodeColor[(int)nodeTypes[y, x]];
@@ -139,11 +139,11 @@ public class TestGridGenerator : MonoBehaviour {
     }
 
     private void SaveToFile() {
-        string[] lines = new string[64];
+        string[] lines = new string[World.gridSize];
 
-        for (int i = 0; i < 64; i++) {
+        for (int i = 0; i < World.gridSize; i++) {
             lines[i] = string.Empty;
-            for (int j = 0; j < 64; j++) {
+            for (int j = 0; j < World.gridSize; j++) {
                 lines[i] += ((int)nodeTypes[i, j]).ToString();
             }
         }

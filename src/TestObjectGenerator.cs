@@ -12,12 +12,12 @@ public class TestObjectGenerator : MonoBehaviour
 {
     public GameObject prefab_Gizmo;
 
-    SpriteRenderer[,] gizmoMap = new SpriteRenderer[64, 64];
+    SpriteRenderer[,] gizmoMap = new SpriteRenderer[World.gridSize, World.gridSize];
     /// <summary>
     /// Holds an object id only at each object's bottom-left anchor cell. Other covered cells stay
     /// 0, which matches how the loaders rebuild footprints from the anchor.
     /// </summary>
-    int[,] objectMap = new int[64, 64];
+    int[,] objectMap = new int[World.gridSize, World.gridSize];
     NatureObject objectPreview;
     Vector3 mouseWorldPos;
     /// <summary>
@@ -43,10 +43,10 @@ public class TestObjectGenerator : MonoBehaviour
         TextAsset text = Resources.Load<TextAsset>("wld");
         string[] lines = text.text.Split('\n');
 
-        for (int m = 0; m < 64; m++)
+        for (int m = 0; m < World.gridSize; m++)
         {
             char[] chars = lines[m].ToCharArray();
-            for (int n = 0; n < 64; n++)
+            for (int n = 0; n < World.gridSize; n++)
             {
                 var gizmo = Instantiate(prefab_Gizmo, new Vector3(n + 0.5f, m + 0.5f), Quaternion.identity);
                 gizmoMap[m, n] = gizmo.GetComponent<SpriteRenderer>();
@@ -56,10 +56,10 @@ public class TestObjectGenerator : MonoBehaviour
         }
         text = Resources.Load<TextAsset>("obj");
         lines = text.text.Split('\n');
-        for (int m = 0; m < 64; m++)
+        for (int m = 0; m < World.gridSize; m++)
         {
             char[] chars = lines[m].ToCharArray();
-            for (int n = 0; n < 64; n++)
+            for (int n = 0; n < World.gridSize; n++)
             {
                 if (chars[n] - 48 > 0)
                 {
@@ -95,7 +95,7 @@ public class TestObjectGenerator : MonoBehaviour
         objectPreview.SetPosition(objectPreview.CenterPosition);
         // A click places only when the whole footprint lies inside the 64x64 grid.
         if (Input.GetMouseButtonDown(0) && objectPreview.ZeroNodeIndex.x >= 0 && objectPreview.ZeroNodeIndex.y >= 0
-            && objectPreview.ZeroNodeIndex.x + objectPreview.ObjectSize.x <= 64 && objectPreview.ZeroNodeIndex.y + objectPreview.ObjectSize.y <= 64)
+            && objectPreview.ZeroNodeIndex.x + objectPreview.ObjectSize.x <= World.gridSize && objectPreview.ZeroNodeIndex.y + objectPreview.ObjectSize.y <= World.gridSize)
         {
             var obj = ResourceLoader.instance.ParseToObject(currentSelectedIndex);
 
@@ -203,11 +203,11 @@ public class TestObjectGenerator : MonoBehaviour
 
     void SaveToFile()
     {
-        var build = new string[64];
-        for (int i = 0; i < 64; i++)
+        var build = new string[World.gridSize];
+        for (int i = 0; i < World.gridSize; i++)
         {
             build[i] = string.Empty;
-            for (int k = 0; k < 64; k++)
+            for (int k = 0; k < World.gridSize; k++)
             {
                 build[i] += (char)(48 + objectMap[i, k]);
             }
@@ -228,11 +228,11 @@ public class TestObjectGenerator : MonoBehaviour
     /// </summary>
     void Reset()
     {
-        string[] lines = new string[64];
-        for (int i = 0; i < 64; i++)
+        string[] lines = new string[World.gridSize];
+        for (int i = 0; i < World.gridSize; i++)
         {
             lines[i] = string.Empty;
-            for (int k = 0; k < 64; k++)
+            for (int k = 0; k < World.gridSize; k++)
             {
                 lines[i] += "0";
             }

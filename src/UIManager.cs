@@ -346,7 +346,7 @@ public class UIManager : MonoBehaviour
         txt_Reputation.text = PlayerData.Reputation.ToString();
         txt_CampLevel.text = "Lv " + PlayerData.Level.ToString();
         // Level 20 is treated as the cap: the bar is shown full with "Max" instead of a ratio.
-        if (PlayerData.Level < 20)
+        if (PlayerData.Level < PlayerData.maxLevel)
         {
             // Cast to float first, otherwise integer division gives 0 until the level is complete;
             // e.g. 30/120 fills 0.25.

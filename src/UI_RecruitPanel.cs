@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// </summary>
 public class UI_RecruitPanel : UI_SaveMemoryPanel
 {
-    public UI_RecruitElement[] elements = new UI_RecruitElement[3];
+    public UI_RecruitElement[] elements = new UI_RecruitElement[elementCountMax];
     public const int elementCountMax = 3;
 
     // top
@@ -186,7 +186,7 @@ public class UI_RecruitPanel : UI_SaveMemoryPanel
 
             // After any hire all three candidates are removed, and the player must refresh to see
             // new ones.
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < elementCountMax; i++)
             {
                 elements[i].ClearElement();
                 elements[i].gameObject.SetActive(false);

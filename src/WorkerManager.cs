@@ -258,7 +258,7 @@ public class WorkerManager : MonoBehaviour
         //조건: 모닥불 이용가능 에너지있음 땔감있음
         if (!CheckAvailability(CurrentSelectedWorker, 1)) return false;
         // This needs 1 of item 0 as a material, not a tool, so it is not borrowed here.
-        if (!CheckAvailability(new Item(0, 1), false)) return false;
+        if (!CheckAvailability(new Item(ItemCode.Log, 1), false)) return false;
 
         //실행중인 행동 중지
         CancelAction(CurrentSelectedWorker);
@@ -360,7 +360,7 @@ public class WorkerManager : MonoBehaviour
     {
         //조건검증 : 충분한 에너지, fishing_Rod 보유 및 대여가능 체크
         if (!CheckAvailability(worker, 1)) return false;
-        if (!CheckAvailability(new Item(14, 1), true)) return false;
+        if (!CheckAvailability(new Item(ItemCode.FishingRod, 1), true)) return false;
 
         //독립적 행동
         //실행중인 행동 중지
@@ -375,7 +375,7 @@ public class WorkerManager : MonoBehaviour
     {
         //조건검증 : 충분한 에너지, bucket 보유 및 대여가능 체크
         if (!CheckAvailability(CurrentSelectedWorker, 1)) return false;
-        if (!CheckAvailability(new Item(16, 1), true)) return false;
+        if (!CheckAvailability(new Item(ItemCode.WateringCan, 1), true)) return false;
 
         //독립적 행동
         //실행중인 행동 중지
@@ -434,7 +434,7 @@ public class WorkerManager : MonoBehaviour
         Vector3 interactionPosition = B_CampFire.uniqueInstance.GetInteractionPosition(distanceX > 0);
 
         //땔감소모
-        PlayerData.ConsumeItem(new Item(0, 1));
+        PlayerData.ConsumeItem(new Item(ItemCode.Log, 1));
 
         //이동
         yield return worker.StartCoroutine(worker.MoveTo(interactionPosition, MoveType.Run));
@@ -565,7 +565,7 @@ public class WorkerManager : MonoBehaviour
     IEnumerator FishingRoutine(Worker worker, Vector3 worldPosition)
     {
         //도구대여 및 지급
-        Item fishingRod = new Item(14, 1);
+        Item fishingRod = new Item(ItemCode.FishingRod, 1);
         PlayerData.BorrowItem(fishingRod);
         worker.GiveTool(fishingRod);
 
@@ -598,7 +598,7 @@ public class WorkerManager : MonoBehaviour
     IEnumerator GetWaterRoutine(Worker worker, Vector3 worldPosition)
     {
         //도구대여 및 지급
-        Item bucket= new Item(16, 1);
+        Item bucket= new Item(ItemCode.WateringCan, 1);
         PlayerData.BorrowItem(bucket);
         worker.GiveTool(bucket);
 

@@ -520,7 +520,7 @@ public class World : MonoBehaviour {
             }
 
             // save
-            PlayerPrefs.SetInt("rg_flower", 3 - nullCnt);
+            PlayerPrefs.SetInt("rg_flower", maxFlowerRegen - nullCnt);
         }
     }
     WorldObject RandomGenerateFlower() {
@@ -575,7 +575,7 @@ public class World : MonoBehaviour {
             }
 
             // save
-            PlayerPrefs.SetInt("rg_weed", 5 - nullCnt);
+            PlayerPrefs.SetInt("rg_weed", maxWeedRegen - nullCnt);
         }
     }
 
@@ -620,7 +620,7 @@ public class World : MonoBehaviour {
             }
 
             // save
-            PlayerPrefs.SetInt("rg_rock", 2 - nullCnt);
+            PlayerPrefs.SetInt("rg_rock", maxRockRegen - nullCnt);
         }
     }
     WorldObject RandomGenerateRock() {

@@ -9,14 +9,14 @@ public class WorldGridGenerater : MonoBehaviour
     public void Generate()
     {
         var parent = World.instance.transform;
-        nodeMap = new Node[64, 64];
+        nodeMap = new Node[World.gridSize, World.gridSize];
 
         TextAsset text = Resources.Load<TextAsset>("wld");
         string[] lines = text.text.Split('\n');
-        for (int m = 0; m < 64; m++)
+        for (int m = 0; m < World.gridSize; m++)
         {
             char[] chars = lines[m].ToCharArray();
-            for (int n = 0; n < 64; n++)
+            for (int n = 0; n < World.gridSize; n++)
             {
                 nodeMap[m, n] = new Node(new Vector2Int(n, m), (NodeType)(chars[n] - 48));
             }
@@ -52,10 +52,10 @@ public class WorldGridGenerater : MonoBehaviour
     {
         TextAsset text = Resources.Load<TextAsset>("obj");
         string[] lines = text.text.Split('\n');
-        for (int m = 0; m < 64; m++)
+        for (int m = 0; m < World.gridSize; m++)
         {
             char[] chars = lines[m].ToCharArray();
-            for (int n = 0; n < 64; n++)
+            for (int n = 0; n < World.gridSize; n++)
             {
                 if (chars[n] - 48 > 0)
                 {
@@ -75,9 +75,9 @@ public class WorldGridGenerater : MonoBehaviour
     public void LoadNatureObject()
     {
         List<WorldObject> list = new List<WorldObject>();
-        for (int m = 0; m < 64; m++)
+        for (int m = 0; m < World.gridSize; m++)
         {
-            for (int n = 0; n < 64; n++)
+            for (int n = 0; n < World.gridSize; n++)
             {
                 // A missing key reads as 0, meaning no object at that cell.
                 int objectId = PlayerPrefs.GetInt("wo" + n + "," + m, 0);

@@ -34,12 +34,12 @@ public static partial class WorldRule
     public static bool IsValidNodeIndex(Vector2Int nodeIndex)
     {
         // check nodeIndex.x bound
-        if (nodeIndex.x < 0 || nodeIndex.x >= 64)
+        if (nodeIndex.x < 0 || nodeIndex.x >= World.gridSize)
         {
             return false;
         }
         // check nodeIndex.y bound
-        if (nodeIndex.y < 0 || nodeIndex.y >= 64)
+        if (nodeIndex.y < 0 || nodeIndex.y >= World.gridSize)
         {
             return false;
         }
@@ -50,11 +50,11 @@ public static partial class WorldRule
     public static bool IsValidTileIndex(Vector2Int tileIndex)
     {
         // 64 nodes a side make 32 tiles a side.
-        if (tileIndex.x < 0 || tileIndex.x >= 64 / tileSize)
+        if (tileIndex.x < 0 || tileIndex.x >= World.gridSize / tileSize)
         {
             return false;
         }
-        if (tileIndex.y < 0 || tileIndex.y >= 64 / tileSize)
+        if (tileIndex.y < 0 || tileIndex.y >= World.gridSize / tileSize)
         {
             return false;
         }
