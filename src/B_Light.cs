@@ -34,7 +34,6 @@ public class B_Light : BuildingObject
     {
         // Save format is level, the grid X and Y of the zero node, then the light type as an int;
         // the loader must read the fields in this order.
-        string saveData = level.ToString() + "," + zeroNodeIndex.x + "," + zeroNodeIndex.y + "," + (int)lightType;
-        return saveData;
+        return level.ToString() + "," + zeroNodeIndex.x + "," + zeroNodeIndex.y + "," + (int)lightType;
     }
 }

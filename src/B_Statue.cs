@@ -42,7 +42,6 @@ public class B_Statue : BuildingObject
     public override string GetSaveString()
     {
         // Save format is level, the zero node's X and Y, then the statue type as an int.
-        string saveData = level.ToString() + "," + zeroNodeIndex.x + "," + zeroNodeIndex.y + "," + (int)statueType;
-        return saveData;
+        return level.ToString() + "," + zeroNodeIndex.x + "," + zeroNodeIndex.y + "," + (int)statueType;
     }
 }

@@ -146,7 +146,6 @@ public class B_Tent : AccommodationBuilding
     public override string GetSaveString()
     {
         // Save format is level, X, Y, the tent class as an int, then the colour as an int.
-        string saveData = level.ToString() + "," + zeroNodeIndex.x + "," + zeroNodeIndex.y + "," + (int)tentClass + "," + (int)tentColor;
-        return saveData;
+        return level.ToString() + "," + zeroNodeIndex.x + "," + zeroNodeIndex.y + "," + (int)tentClass + "," + (int)tentColor;
     }
 }

@@ -404,7 +404,7 @@ public class BuildingManager : MonoBehaviour
             // The saved variant number in field 3 is an offset from the first statue value in the
             // enum; the statue values must stay contiguous and in saved order or old saves load as
             // the wrong statue.
-            ResourceLoader.instance.GetObject((PlacableObjectID)(PlacableObjectID.StatueN + p), Vector3.zero).GetComponent<BuildingObject>().PlaceWithLoadString(s_info);
+            ResourceLoader.instance.GetObject(PlacableObjectID.StatueN + p, Vector3.zero).GetComponent<BuildingObject>().PlaceWithLoadString(s_info);
         }
 
         count = PlayerPrefs.GetInt("bddcc_lt", 0);
@@ -413,7 +413,7 @@ public class BuildingManager : MonoBehaviour
             s_info = PlayerPrefs.GetString("bddc_lt" + i);
             string[] splited = s_info.Split(',');
             int p = System.Convert.ToInt32(splited[3]);
-            ResourceLoader.instance.GetObject((PlacableObjectID)(PlacableObjectID.LightW + p), Vector3.zero).GetComponent<BuildingObject>().PlaceWithLoadString(s_info);
+            ResourceLoader.instance.GetObject(PlacableObjectID.LightW + p, Vector3.zero).GetComponent<BuildingObject>().PlaceWithLoadString(s_info);
         }
 
         count = PlayerPrefs.GetInt("bddcc_tr", 0);
@@ -422,7 +422,7 @@ public class BuildingManager : MonoBehaviour
             s_info = PlayerPrefs.GetString("bddc_tr" + i);
             string[] splited = s_info.Split(',');
             int p = System.Convert.ToInt32(splited[3]);
-            ResourceLoader.instance.GetObject((PlacableObjectID)(PlacableObjectID.SakuraR + p), Vector3.zero).GetComponent<BuildingObject>().PlaceWithLoadString(s_info);
+            ResourceLoader.instance.GetObject(PlacableObjectID.SakuraR + p, Vector3.zero).GetComponent<BuildingObject>().PlaceWithLoadString(s_info);
         }
 
         count = PlayerPrefs.GetInt("bddcc_fl", 0);

@@ -86,7 +86,7 @@ public class BuildingObject : WorldObject
     {
         UIManager.instance.currentBuildTarget = this;
         UIManager.instance.SetBuildMode();
-        guide = (Instantiate(Resources.Load<GameObject>("Building/Guide"), transform) as GameObject).GetComponent<BuildingGuide>();
+        guide = Instantiate(Resources.Load<GameObject>("Building/Guide"), transform).GetComponent<BuildingGuide>();
 
         guide.Init(objectSize, BuildPreview, BuildConfirm);
         // Runs one preview at the current spot so placable and the guide colour are right before
@@ -153,7 +153,7 @@ public class BuildingObject : WorldObject
         DeregisterToWorld();
         BuildingManager.instance.DeregisterBuilding(buildingType, this);
 
-        guide = (Instantiate(Resources.Load<GameObject>("Building/Guide"), transform) as GameObject).GetComponent<BuildingGuide>();
+        guide = Instantiate(Resources.Load<GameObject>("Building/Guide"), transform).GetComponent<BuildingGuide>();
 
         guide.Init(objectSize, BuildPreview, ReinstallConfirm);
         BuildPreview(transform.position);
@@ -325,8 +325,7 @@ public class BuildingObject : WorldObject
     {
         // Record format "level,x,y" with x and y the bottom-left node index. PlaceWithLoadString
         // reads the same three leading fields.
-        string str = level.ToString() + "," + zeroNodeIndex.x + "," + zeroNodeIndex.y;
-        return str;
+        return level.ToString() + "," + zeroNodeIndex.x + "," + zeroNodeIndex.y;
     }
     public virtual void PlaceWithLoadString(string data)
     {

@@ -105,7 +105,6 @@ public class C_Flower : CollectableBuilding
     public override string GetSaveString()
     {
         // Adds the flower colour as a fourth field after the base "level,x,y".
-        string str = level.ToString() + "," + zeroNodeIndex.x + "," + zeroNodeIndex.y + "," + (int)flowerType;
-        return str;
+        return level.ToString() + "," + zeroNodeIndex.x + "," + zeroNodeIndex.y + "," + (int)flowerType;
     }
 }

@@ -124,7 +124,6 @@ public class C_Tree : CollectableBuilding
     public override string GetSaveString()
     {
         // Fourth field is "0" for SakuraR and "1" for any other species.
-        string str = level.ToString() + "," + zeroNodeIndex.x + "," + zeroNodeIndex.y + "," + (species == TreeSpecies.SakuraR ? "0" : "1");
-        return str;
+        return level.ToString() + "," + zeroNodeIndex.x + "," + zeroNodeIndex.y + "," + (species == TreeSpecies.SakuraR ? "0" : "1");
     }
 }

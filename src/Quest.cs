@@ -47,8 +47,7 @@ public class Quest
     {
         // Saves only the id and the progress. The objective is expected to be set again by
         // SetObjective before LoadProgress.
-        string str = questID + "," + progressCurrent;
-        return str;
+        return questID + "," + progressCurrent;
     }
 
     public virtual void LoadProgress(int loadedProgress)

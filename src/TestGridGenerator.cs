@@ -54,7 +54,7 @@ public class TestGridGenerator : MonoBehaviour {
                 gizmoMap[i, j] = Instantiate(prefab_Gizmo, new Vector3(j + 0.5f, i + 0.5f, 0), Quaternion.identity).GetComponent<SpriteRenderer>();
 
                 // setting Node Info
-                nodeTypes[i,j] = (NodeType)((int)(line[j] - 48));
+                nodeTypes[i,j] = (NodeType)(line[j] - 48);
 
                 // make gizmo place and color
                 gizmoMap[i, j].color = nodeColor[(int)nodeTypes[i, j]];

@@ -228,7 +228,7 @@ public class TutorialManager : MonoBehaviour
 
 	IEnumerator ItemCatchChecker()
 	{
-		yield return new WaitUntil(() => { bool isTrue = true; return InputHandler.instance.itemCatcher.activeSelf == isTrue; });
+		yield return new WaitUntil(() => InputHandler.instance.itemCatcher.activeSelf);
 		OnClickTutorialClicker();
 	}
 

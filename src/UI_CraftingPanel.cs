@@ -35,7 +35,7 @@ public class UI_CraftingPanel : UI_SaveMemoryPanel
         img_Elements = new Image[elements.Length];
         for (int i = 0; i < elements.Length; i++)
         {
-            elements[i].Init(i, new OnClickElementCallback(OnClickRecipe));
+            elements[i].Init(i, OnClickRecipe);
             img_Elements[i] = elements[i].GetComponent<Image>();
         }
         OnClickTab(0);

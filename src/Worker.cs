@@ -514,8 +514,7 @@ public class Worker : CharacterObject
     {
         // The fields are comma-joined in the order LoadFromString reads them, so a name containing
         // a comma shifts every later field.
-        string saveString = name + "," + level + "," + exp + "," + str + "," + dex + "," + health + "," + charm + "," + luck + "," + currentEnergy;
-        return saveString;
+        return name + "," + level + "," + exp + "," + str + "," + dex + "," + health + "," + charm + "," + luck + "," + currentEnergy;
     }
 
     public void LoadFromString(string data)

@@ -62,7 +62,7 @@ public class WorldGridGenerater : MonoBehaviour
                     var w = ResourceLoader.instance.ParseToObject(chars[n] - 48).GetComponent<WorldObject>();
                     w.Place(new Vector2(n + w.ObjectSize.x * 0.5f, m + w.ObjectSize.y * 0.5f));
 
-                    (w as WorldObject).parseID = chars[n] - 48;
+                    w.parseID = chars[n] - 48;
                     // The key is "wo" + x + "," + y, e.g. "wo5,7", and the value is the object id.
                     PlayerPrefs.SetInt("wo" + n + "," + m, chars[n] - 48);
                 }
@@ -86,7 +86,7 @@ public class WorldGridGenerater : MonoBehaviour
                     var w = ResourceLoader.instance.ParseToObject(objectId).GetComponent<WorldObject>();
                     w.Place(new Vector2(n + w.ObjectSize.x * 0.5f, m + w.ObjectSize.y * 0.5f));
 
-                    (w as WorldObject).parseID = objectId;
+                    w.parseID = objectId;
                     list.Add(w);
                 }
             }

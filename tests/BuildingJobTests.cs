@@ -33,7 +33,7 @@ namespace CampCats.Tests {
 
         /// <summary>What each `show` printed, in order.</summary>
         private static string[] Shows(HostRun run) {
-            return run.Output.Replace("\r", string.Empty).Split("> show\n").Skip(1).ToArray();
+            return run.Output.Split("> show\n").Skip(1).ToArray();
         }
 
         private static int Count(string text, string part) {

@@ -24,7 +24,7 @@ namespace CampCats.Tests {
                 using (HostRun run = new HostRun()) {
                     run.Run(commands, "ObjectEditor");
                     Assert.Equal(string.Empty, run.Errors);
-                    Assert.Contains(keyAndLog, run.Output.Replace("\r", string.Empty));
+                    Assert.Contains(keyAndLog, run.Output);
                 }
                 return File.ReadAllLines(written);
             }
@@ -80,7 +80,7 @@ namespace CampCats.Tests {
             const string product = "catgems_200";
             using (HostRun run = new HostRun()) {
                 run.Run("gui Product: " + product + "\ngui Call Pay\nshow\n", "FacebookPay");
-                string output = run.Output.Replace("\r", string.Empty);
+                string output = run.Output;
                 string answer = "Cancelled Response:\\n{\"error_code\":1383010,\"error_message\":\"User canceled the order.\",\"product\":\"" + product + "\"}";
                 Assert.Contains("gui: [" + product + "]\n", output);
                 Assert.Contains("gui: " + answer + "\n", output);

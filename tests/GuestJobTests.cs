@@ -10,7 +10,7 @@ namespace CampCats.Tests {
     public class GuestJobTests {
         /// <summary>The output cut at each "> show", so part i holds what came before the i-th show and that show's lines.</summary>
         private static string[] Parts(HostRun run) {
-            return run.Output.Replace("\r", string.Empty).Split("> show\n");
+            return run.Output.Split("> show\n");
         }
 
         private static int Count(string text, string line) {

@@ -11,7 +11,7 @@ namespace CampCats.Tests {
 
         /// <summary>What each `show` printed, in order (index 0 is what came before the first).</summary>
         private static string[] Shows(HostRun run) {
-            return run.Output.Replace("\r", string.Empty).Split("> show\n");
+            return run.Output.Split("> show\n");
         }
 
         [Fact]
@@ -49,7 +49,7 @@ namespace CampCats.Tests {
         public void ACraftShortOfMaterialsEnergyOrToolIsRefused(string commands, string notice, string panel) {
             using (HostRun run = Saves.PastTutorial()) {
                 run.Run(commands + "wait 0.5\nshow\n");
-                Assert.Contains(Notice + notice + "\n", run.Output.Replace("\r", string.Empty));
+                Assert.Contains(Notice + notice + "\n", run.Output);
                 Assert.Contains("panel: " + panel, run.Output);
                 Assert.Equal("15", run.Pref("iv0"));
                 Assert.Equal("6/20", Regex.Match(run.Output, "WorkerSlot0/Energy: (\\S+)").Groups[1].Value);

@@ -22,7 +22,7 @@ namespace CampCats.Tests {
 
         /// <summary>What each `show` printed, in order.</summary>
         private static string[] Shows(HostRun run) {
-            return run.Output.Replace("\r", string.Empty).Split("> show\n").Skip(1).ToArray();
+            return run.Output.Split("> show\n").Skip(1).ToArray();
         }
 
         // Move: a tap on grass walks the CEO there; a tap on the rock obstacle (20-21,28-29) walks it to the first
